@@ -521,6 +521,7 @@ public class GameLogic : MonoBehaviour
 			
 			updateEnemies();
 			updateOtherEnvironmentObjects();			
+			updatePalms();
 			updateCoins();
 			updateHealthPacks();
 			
@@ -675,7 +676,6 @@ public class GameLogic : MonoBehaviour
 	
 	private void updatePalms()
 	{
-		// updatePalms is not called from Update, so no roadside plants spawn during play.
 		if(!_palmsPool[0].gameObject.active && _lastPalmMotorcycleDistance + 5.5f < _motorcycle._coveredDistance) {
 			_lastPalmMotorcycleDistance = _motorcycle._coveredDistance;
 			enablePalm(-1);
@@ -797,17 +797,15 @@ public class GameLogic : MonoBehaviour
 		_createCurrentOEO = false;
 		
 		// The checks form an else-if chain, so at most one environment object is requested per
-		// frame, with earlier timers taking priority. The first branch uses the bridge timer but
-		// picks from PIT_INDEXES, and the second uses the house timer but picks from
-		// BROKEN_CAR_INDEXES.
+		// frame, with earlier timers taking priority.
 		if(_lastOEOBridgeMotorcycleDistance + 100 < _motorcycle._coveredDistance) {
-			_oeoIndex = UnityEngine.Random.Range((int)OtherEnvironmentObject.PIT_INDEXES.x, (int)OtherEnvironmentObject.PIT_INDEXES.y + 1);
+			_oeoIndex = UnityEngine.Random.Range((int)OtherEnvironmentObject.BRIDGE_INDEXES.x, (int)OtherEnvironmentObject.BRIDGE_INDEXES.y + 1);
 			
 			_lastOEOBridgeMotorcycleDistance = _motorcycle._coveredDistance;
 			
 			_createCurrentOEO = true;
 		} else if(_lastOEOHouseMotorcycleDistance + 50 < _motorcycle._coveredDistance) {
-			_oeoIndex = UnityEngine.Random.Range((int)OtherEnvironmentObject.BROKEN_CAR_INDEXES.x, (int)OtherEnvironmentObject.BROKEN_CAR_INDEXES.y + 1);
+			_oeoIndex = UnityEngine.Random.Range((int)OtherEnvironmentObject.HOUSE_INDEXES.x, (int)OtherEnvironmentObject.HOUSE_INDEXES.y + 1);
 			
 			_lastOEOHouseMotorcycleDistance = _motorcycle._coveredDistance;
 			

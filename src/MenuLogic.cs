@@ -40,6 +40,9 @@ public class MenuLogic : MonoBehaviour {
 	public int ScreenW;
 	public int ScreenH;
 	public float screen_size;
+	// Space kept free above and below the menu screens, in pixels.
+	public float Top = 0f;
+	public float Bottom = 0f;
 	public GameObject SplshPre;
 	public static bool immediateMotoSet = false;
 	private static bool _splashScreenShown = false;

@@ -420,6 +420,8 @@ public class MotorcycleSelectHUD : MonoBehaviour
         _chooseYourBikeText.hidden = !visible;
         _notAvailableText.hidden = !visible;
 
+        // Set before the refresh below, so setNewIndex hides whichever widgets do not apply.
+        _visible = visible;
         if (visible)
         {
             
@@ -427,8 +429,5 @@ public class MotorcycleSelectHUD : MonoBehaviour
             _menuLogic.updateBikesVisibility();
             setNewIndex(_currentMotorcycle);
         }
-        // Set after the refresh above, so on the first call with visible = true, setNewIndex still
-        // sees the old _visible value and skips its work when that value was false.
-        _visible = visible;
     }
 }
