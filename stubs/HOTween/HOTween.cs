@@ -75,7 +75,7 @@ namespace Holoville.HOTween
 
 	public static class HOTween
 	{
-		static readonly List<Tweener> _tweens = new List<Tweener>();
+		static List<Tweener> _tweens = new List<Tweener>();
 		static GameObject _runner;
 
 		public static Tweener To(object p_target, float p_duration, TweenParms p_parms)

@@ -10,8 +10,8 @@ public class UI : MonoBehaviour
 {
 	internal static float screenWidth = 480f;
 	internal static float screenHeight = 800f;
-	internal static readonly List<UIToolkit> _toolkits = new List<UIToolkit>();
-	internal static readonly List<UIAnimation> _animations = new List<UIAnimation>();
+	internal static List<UIToolkit> _toolkits = new List<UIToolkit>();
+	internal static List<UIAnimation> _animations = new List<UIAnimation>();
 
 	public void Init(int width, int height)
 	{

@@ -218,7 +218,7 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		static readonly Dictionary<string, Object> _assets = new Dictionary<string, Object>();
+		static Dictionary<string, Object> _assets = new Dictionary<string, Object>();
 
 		/// <summary>The host's part: what a Resources folder would hold.</summary>
 		public static void add(string path, Object asset) { _assets[path] = asset; }

@@ -41,7 +41,7 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		static readonly HashSet<KeyCode> _held = new HashSet<KeyCode>();
+		static HashSet<KeyCode> _held = new HashSet<KeyCode>();
 
 		public static Vector3 acceleration;
 
@@ -137,7 +137,7 @@ namespace UnityEngine
 
 	public static class Social
 	{
-		public static readonly LocalUser localUser = new LocalUser();
+		public static LocalUser localUser = new LocalUser();
 
 		public static void ShowLeaderboardUI() { Debug.Log("Social: leaderboard view"); }
 		public static void ShowAchievementsUI() { Debug.Log("Social: achievements view"); }
