@@ -13,8 +13,8 @@ using UnityEngine;
 
 public static class Game
 {
-	public static string prefs = Path.Combine(Path.GetTempPath(), "game-tests.prefs");
-	public static string idnet = Path.Combine(Path.GetTempPath(), "game-tests.idnet");
+	public static string prefs = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId + ".prefs");
+	public static string idnet = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId + ".idnet");
 
 	static Dictionary<FieldInfo, object> _firstValues;
 
