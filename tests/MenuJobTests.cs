@@ -202,7 +202,7 @@ public class MenuJobTests
 		StringWriter output = log();
 		Assert.StartsWith(MAIN_MENU, Game.run("frames 40", "screen"));
 		Assert.Equal(25, ProgressManager._coins);
-		Assert.Single(output.ToString().Split('\n').Where(l => l.Contains("ALREADY GOT AWARD TODAY")));
+		Assert.Single(output.ToString().Split('\n'), l => l.Contains("ALREADY GOT AWARD TODAY"));
 	}
 
 	[Fact]
