@@ -238,14 +238,12 @@ public class UIButton : UISprite
 public class UIZoomButton : UIButton
 {
 	public Vector3 initialScale = Vector3.one;
-	public string highlightedImageName;
 
 	UIZoomButton(string imageName) : base(imageName) { }
 
 	public static UIZoomButton create(UIToolkit manager, string filename, string highlightedFilename, int xPos, int yPos)
 	{
 		UIZoomButton button = new UIZoomButton(filename);
-		button.highlightedImageName = highlightedFilename;
 		button.position = new Vector3(xPos, -yPos, 0);
 		manager.addSprite(button);
 		return button;

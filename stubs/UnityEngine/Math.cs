@@ -144,8 +144,6 @@ namespace UnityEngine
 		public Vector3 min;
 		public Vector3 max;
 
-		public Vector3 center { get { return (min + max) * 0.5f; } }
-
 		public static Bounds around(Vector3 point)
 		{
 			Bounds b = new Bounds();
@@ -170,8 +168,6 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float PI = (float)Math.PI;
-
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
@@ -183,7 +179,6 @@ namespace UnityEngine
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
 		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
-		public static float Min(float a, float b) { return a < b ? a : b; }
 	}
 
 	public static class Random
