@@ -23,12 +23,10 @@ namespace Idnet
 	public class AchievementUnlocker
 	{
 		public readonly string Name;
-		public readonly string Id;
 
 		public AchievementUnlocker(string name, string id)
 		{
 			Name = name;
-			Id = id;
 		}
 	}
 

@@ -71,17 +71,12 @@ public class UIToolkit : MonoBehaviour
 	internal void add(UIObject o) { _objects.Add(o); }
 }
 
-public enum UIxAnchor { Left, Right, Center }
+public enum UIxAnchor { Left }
 
 public static class UIRelative
 {
 	public static float xPercentFrom(UIxAnchor anchor, float width, float percent)
 	{
-		switch (anchor)
-		{
-			case UIxAnchor.Right: return width * (1f - percent);
-			case UIxAnchor.Center: return width * (0.5f + percent);
-		}
 		return width * percent;
 	}
 
@@ -250,17 +245,15 @@ public class UIZoomButton : UIButton
 	}
 }
 
-public enum UITextAlignMode { Left, Center, Right }
+public enum UITextAlignMode { Left, Center }
 
 public class UIText
 {
 	readonly UIToolkit _manager;
-	public readonly string fontName;
 
 	public UIText(UIToolkit manager, string fontName, string textureName)
 	{
 		_manager = manager;
-		this.fontName = fontName;
 	}
 
 	public UITextInstance addTextInstance(string text, float xPos, float yPos)

@@ -34,7 +34,6 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public Material sharedMaterial = new Material();
 		bool _ownMaterial;
 
@@ -49,11 +48,6 @@ namespace UnityEngine
 					_ownMaterial = true;
 				}
 				return sharedMaterial;
-			}
-			set
-			{
-				sharedMaterial = value;
-				_ownMaterial = true;
 			}
 		}
 
@@ -99,7 +93,6 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled = true;
 		public bool isTrigger;
 
 		public virtual Bounds bounds { get { return Bounds.around(transform.position); } }
@@ -136,8 +129,6 @@ namespace UnityEngine
 		public Collision(Collider collider) { _collider = collider; }
 
 		public Collider collider { get { return _collider; } }
-		public GameObject gameObject { get { return _collider.gameObject; } }
-		public Transform transform { get { return _collider.transform; } }
 	}
 
 	public class Rigidbody : Component
@@ -152,12 +143,9 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public Color startColor = Color.white;
-		public bool isPlaying = true;
-		public bool isPaused;
 
-		public void Play() { isPlaying = true; isPaused = false; }
-		public void Pause() { isPlaying = false; isPaused = true; }
-		public void Stop() { isPlaying = false; isPaused = false; }
+		public void Play() { }
+		public void Pause() { }
 	}
 
 	public class AudioClip : Object { }
@@ -185,7 +173,6 @@ namespace UnityEngine
 	public class GUITexture : Behaviour
 	{
 		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-		public Texture texture;
 	}
 
 	public class Camera : Behaviour

@@ -32,7 +32,6 @@ namespace UnityEngine
 
 		public override bool Equals(object other) { return ReferenceEquals(this, other); }
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
-		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static Object Instantiate(Object original)
 		{
@@ -160,8 +159,6 @@ namespace UnityEngine
 		internal bool _keepOnLoad;
 		Transform _transform;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -178,7 +175,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return _transform; } }
-		public GameObject gameObject { get { return this; } }
 
 		public bool activeSelf { get { return _activeSelf; } }
 
@@ -187,11 +183,7 @@ namespace UnityEngine
 			get { return _activeSelf && !_destroyed && (_transform._parent == null || _transform._parent.gameObject.activeInHierarchy); }
 		}
 
-		public bool active
-		{
-			get { return activeInHierarchy; }
-			set { SetActive(value); }
-		}
+		public bool active { get { return activeInHierarchy; } }
 
 		public void SetActive(bool value)
 		{
@@ -262,17 +254,13 @@ namespace UnityEngine
 		public Transform transform { get { return _gameObject.transform; } }
 
 		public T GetComponent<T>() where T : class { return _gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
 		public Component GetComponent(string type) { return _gameObject.GetComponent(type); }
 
 		// Called on a copy made by Instantiate once its fields are copied.
 		internal virtual void onCloned() { }
 	}
 
-	public class Behaviour : Component
-	{
-		public bool enabled = true;
-	}
+	public class Behaviour : Component { }
 
 	public class MonoBehaviour : Behaviour
 	{
@@ -327,7 +315,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
-		public Quaternion localRotation { get { return _localRotation; } set { _localRotation = value; } }
 		public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
 
 		public Vector3 position
@@ -366,7 +353,6 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
 
 		public void Translate(Vector3 translation, Space relativeTo)
 		{
@@ -388,15 +374,13 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction { }
-
-	public class WaitForSeconds : YieldInstruction
+	public class WaitForSeconds
 	{
 		internal float _seconds;
 		public WaitForSeconds(float seconds) { _seconds = seconds; }
 	}
 
-	public class Coroutine : YieldInstruction
+	public class Coroutine
 	{
 		readonly MonoBehaviour _owner;
 		readonly IEnumerator _routine;

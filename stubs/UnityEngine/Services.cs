@@ -15,7 +15,7 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 	}
 
-	public enum RuntimePlatform { OSXPlayer, WindowsPlayer, LinuxPlayer, WebGLPlayer, IPhonePlayer, Android }
+	public enum RuntimePlatform { LinuxPlayer, IPhonePlayer, Android }
 
 	public static class Application
 	{
@@ -28,7 +28,7 @@ namespace UnityEngine
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 	}
 
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight }
+	public enum ScreenOrientation { Portrait, PortraitUpsideDown }
 
 	public static class Screen
 	{
@@ -37,7 +37,7 @@ namespace UnityEngine
 		public static ScreenOrientation orientation = ScreenOrientation.Portrait;
 	}
 
-	public enum KeyCode { None, Escape, UpArrow, DownArrow, LeftArrow, RightArrow }
+	public enum KeyCode { Escape, UpArrow, LeftArrow, RightArrow }
 
 	public static class Input
 	{
