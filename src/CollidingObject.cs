@@ -1,9 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// What MotorcycleCollider reads of anything the bike can hit: its own speed and mass, the
-/// container that carries it and its colliders.
-/// </summary>
+/// <summary>Anything the bike can hit: MotorcycleCollider reads its speed, mass and container, GameLogic's overlap tests its colliders.</summary>
 public interface CollidingObject
 {
 	float speed { get; }

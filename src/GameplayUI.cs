@@ -45,7 +45,7 @@ public class GameplayUI : MonoBehaviour
 	
 	/// <summary>
 	/// Builds every widget once, so it must run before any setActiveLayer or ingameCustomUpdate
-	/// call. The lose menu is built first, since the pause screen's menu button uses its handler.
+	/// call.
 	/// </summary>
 	public void init()
 	{
