@@ -229,7 +229,6 @@ public class MenuUI : MonoBehaviour
 				AdsManager.hide();
 			break;
 			
-			// Unlike the other cases, this one leaves _shopHUD's visibility as it was.
 			case LAYER_ACHIEVEMENTS:
 				_mainMenuHUD.setVisibility( false );
 				_motorcycleSelectHUD.setVisibility( false );
@@ -237,6 +236,7 @@ public class MenuUI : MonoBehaviour
 				_achievementsHUD.setVisibility( true );
 				_environmentSelectHUD.setVisibility( false );
 				_dailyRewardHUD.setVisibility( false );
+				_shopHUD.setVisibility(false);
 				_messageHUD.setVisibility(false);
 				
 				_fullBackground.gameObject.SetActiveRecursively( true );

@@ -184,6 +184,9 @@ public class MenuJobTests
 		Assert.Equal(7, lines.Count(l => l.EndsWith(" - LOCKED")));
 		Assert.Equal("text: TWO MILES WITHOUT HIT - LOCKED", lines[7]);
 		Assert.StartsWith(MAIN_MENU, Game.run("tap btn_back.png", "screen"));
+		Game.run("tap btn_shop.png");
+		Game.find<MenuUI>().setActiveLayer(MenuUI.LAYER_ACHIEVEMENTS);
+		Assert.Equal(9, Game.run("screen").Split('\n').Length);
 	}
 
 	[Fact]
