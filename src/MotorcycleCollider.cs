@@ -17,8 +17,7 @@ public class MotorcycleCollider : MonoBehaviour {
     private void Start()
     {
         _gameLogic = FindObjectOfType(typeof(GameLogic)) as GameLogic;
-        // Sparks come from Resources/SparksBurst. Destroy is given the ParticleSystem component,
-        // so the spawned GameObject is not destroyed by this call.
+        // Sparks come from Resources/SparksBurst; each burst's GameObject is destroyed after 0.5 s.
         _sparksPrefab = Resources.Load("SparksBurst",typeof(ParticleSystem)) as ParticleSystem;
     }
 	
@@ -41,7 +40,7 @@ public class MotorcycleCollider : MonoBehaviour {
 				
 				_sparks = Instantiate(_sparksPrefab) as ParticleSystem;
                 _sparks.transform.position = _motorcycle._container.transform.position;
-                Destroy(_sparks,0.5f);
+                Destroy(_sparks.gameObject,0.5f);
 				
             }
         }
@@ -49,6 +48,7 @@ public class MotorcycleCollider : MonoBehaviour {
 	
 	private void OnCollisionStay(Collision collision)
 	{
+		if (_gameLogic.isPaused) return;
 		// Continuous contact drains 0.5 health per physics step on top of the impact damage in
 		// OnTriggerStay.
 		_motorcycle.health -= 0.5f;

@@ -114,6 +114,11 @@ public class RideJobTests
 		Assert.NotNull(GameObject.Find("SparksBurst(Clone)"));
 		Assert.False(car.rigB.isKinematic);
 		Assert.True(car.rigB.force.z > 0);
+		float health = m.health;
+		Game.run("tap btn_pause.png", "frames 15");
+		Assert.Equal(health, m.health);
+		Assert.Null(GameObject.Find("SparksBurst(Clone)"));
+		Game.run("tap btn_resume.png");
 		car.gameObject.SetActiveRecursively(false);
 		PowerUp coin = pool<PowerUp>(g, "_coinsPool").First(c => !c.gameObject.active);
 		float score = g._score;
