@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using Idnet;
 
 
@@ -151,9 +152,9 @@ public class ProgressManager : MonoBehaviour {
 			_achievements[i]=new Achievement(i,Convert.ToBoolean(PlayerPrefs.GetString(SaveKeys.NA_ACHIEVEMENT+i)));
 		}
 		
-		// The date was written with the current culture's format, so the save must be read back
-		// under the same culture.
-		_lastRewardDate=DateTime.Parse(PlayerPrefs.GetString(SaveKeys.DATE_LAST_REWARD_DATE));
+		// The date is written and read in the invariant culture, so a change of the device's
+		// culture does not break the save.
+		_lastRewardDate=DateTime.Parse(PlayerPrefs.GetString(SaveKeys.DATE_LAST_REWARD_DATE), CultureInfo.InvariantCulture);
 		_rewardCounter=PlayerPrefs.GetInt(SaveKeys.INT_REWARD_COUNTER);
 		
 		_adsRemoved=Convert.ToBoolean(PlayerPrefs.GetString(SaveKeys.BOOL_ADS_REMOVED));
@@ -182,7 +183,7 @@ public class ProgressManager : MonoBehaviour {
 		}
 		
 		
-		PlayerPrefs.SetString(SaveKeys.DATE_LAST_REWARD_DATE,_lastRewardDate.ToString());
+		PlayerPrefs.SetString(SaveKeys.DATE_LAST_REWARD_DATE,_lastRewardDate.ToString(CultureInfo.InvariantCulture));
 		PlayerPrefs.SetInt(SaveKeys.INT_REWARD_COUNTER,_rewardCounter);
 		PlayerPrefs.SetString(SaveKeys.BOOL_ADS_REMOVED,_adsRemoved.ToString());
 		Debug.Log("Game Saved");
@@ -212,7 +213,7 @@ public class ProgressManager : MonoBehaviour {
 			dataToSave += "|";  
 		}
 		
-		dataToSave += _highScore.ToString() + "|" + _coins.ToString() + "|" +  _allTimeCoins.ToString() + "|" + _milesDriven.ToString() + "|" + _helpViewed.ToString();
+		dataToSave += _highScore.ToString() + "|" + _coins.ToString() + "|" +  _allTimeCoins.ToString() + "|" + _milesDriven.ToString(CultureInfo.InvariantCulture) + "|" + _helpViewed.ToString();
 		
 		Debug.Log("DATA TO SAVE: " + dataToSave);
 		
@@ -263,7 +264,7 @@ public class ProgressManager : MonoBehaviour {
 				_highScore = Int32.Parse(dataTemp[dataTemp.Length-5]);
 				_coins = Int32.Parse(dataTemp[dataTemp.Length-4]);
 				_allTimeCoins = Int32.Parse(dataTemp[dataTemp.Length-3]);
-				_milesDriven = Single.Parse(dataTemp[dataTemp.Length-2]);
+				_milesDriven = Single.Parse(dataTemp[dataTemp.Length-2], CultureInfo.InvariantCulture);
 				_helpViewed=Boolean.Parse(dataTemp[dataTemp.Length-1]);
 
 				MenuLogic ml = Camera.main.GetComponent<MenuLogic>();

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -260,6 +261,15 @@ public class MenuJobTests
 		Assert.Equal(new bool[] { true, true, false, false, true }, ProgressManager._motorcyclesStatus);
 		Assert.Equal(new bool[] { true, true, false, false, false }, ProgressManager._environmentStatus);
 		Assert.True(ProgressManager._achievements[2]._unlocked);
+
+		DateTime date = ProgressManager._lastRewardDate;
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		ProgressManager.save();
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
+		Game.start(true);
+		CultureInfo.CurrentCulture = culture;
+		Assert.Equal(date, ProgressManager._lastRewardDate, TimeSpan.FromSeconds(1));
 	}
 
 	[Fact]

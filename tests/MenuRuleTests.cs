@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -13,7 +14,7 @@ public class MenuRuleTests
 			"highScore\t900", "coins\t1500", "allTimeCoins\t2000", "milesDriven\t12", "helpViewed\tTrue",
 			"achievement0\tFalse", "achievement1\tFalse", "achievement2\tTrue", "achievement3\tFalse",
 			"achievement4\tFalse", "achievement5\tFalse", "achievement6\tFalse", "achievement7\tFalse",
-			"lastRewardDate\t" + DateTime.Now.ToString(), "rewardCounter\t3", "adsRemoved\tFalse" };
+			"lastRewardDate\t" + DateTime.Now.ToString(CultureInfo.InvariantCulture), "rewardCounter\t3", "adsRemoved\tFalse" };
 		File.WriteAllLines(Game.prefs, common.Concat(keys));
 	}
 
