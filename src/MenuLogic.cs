@@ -279,7 +279,7 @@ public class MenuLogic : MonoBehaviour {
 			immediateMotoSet = false;
 			for (int a=0;a<_motorcycles.Length;a++ )
 			{
-				_motorcycles[a].transform.position = new Vector3(_motorcycles[a].transform.position.x ,_motorcycles[a].transform.position.y,(-7-5*(-Motorcycle._type-a)));
+				_motorcycles[a].transform.position = new Vector3(_motorcycles[a].transform.position.x ,_motorcycles[a].transform.position.y,(-7-5*(-Motorcycle._type+a)));
 			}
 		}
 		

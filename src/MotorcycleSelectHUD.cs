@@ -322,11 +322,11 @@ public class MotorcycleSelectHUD : MonoBehaviour
             _costText.hidden = unlocked;
             _motoLock.hidden = unlocked;
             _coinsText.text = "COINS: " + ProgressManager._coins;
-            _notAvailableText.hidden = true;
+            _notAvailableText.hidden = availableInEnv;
             // Fades both buttons back to full opacity and re-enables them each time the index
-            // changes.
+            // changes; Go stays disabled for a vehicle not available in this environment.
             _goButton.alphaTo(0.1f, 1.0f, Easing.Linear.easeInOut);
-            _goButton.disabled = false;
+            _goButton.disabled = !availableInEnv;
             _buyButton.alphaTo(0.1f, 1.0f, Easing.Linear.easeInOut);
             _buyButton.disabled = false;
 
