@@ -131,6 +131,10 @@ public class MenuJobTests
 	public void J5_bike_select_browses_buys_and_starts_the_ride()
 	{
 		menu();
+		MotorcycleSelectHUD hud = Game.find<MenuUI>()._motorcycleSelectHUD;
+		hud.setVisibility(true);
+		Assert.Contains("text: COINS: 25\nbutton: btn_arrow_select_moto.png\nbutton: btn_arrow_select_moto.png\nbutton: btn_back.png\nbutton: btn_go.png", Game.run("screen"));
+		hud.setVisibility(false);
 		Game.run("tap btn_play.png", "tap btn_play.png 2", "tap btn_go.png", "frames 30");
 		MenuLogic logic = Game.find<MenuLogic>();
 		Assert.Equal(5f, logic._motorcycles[0].transform.position.z);
