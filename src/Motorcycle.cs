@@ -868,8 +868,8 @@ public class Motorcycle: MonoBehaviour
 		// Low-pass filter on the tilt axis: the clamped new sample is weighted 0.2 and the
 		// previous filtered value 0.8.
 		_deviceAcceleration =
-			Mathf.Clamp (Input.acceleration.y, -0.4f, QUADRO_HIT_RATIO) * NO_NITRO_SCORE_MULTIPLIER
-			+ _oldInputAcceleration * SNOW1_TURN_IDLE_Y_STRAIGHTENING
+			Mathf.Clamp (Input.acceleration.y, -0.4f, 0.4f) * 0.2f
+			+ _oldInputAcceleration * 0.8f
 		;
 		
 		_oldInputAcceleration = _deviceAcceleration;
@@ -1312,20 +1312,18 @@ public class Motorcycle: MonoBehaviour
 				_speed = (MOPED_MAX_SPEED + MOPED_MAX_NITRO) * CustomEnvironment.getMotoCoefficient(_type);
 				if (!_nitroEnabled)
 				{
-					// The moped uses the WOOD1 nitro step, which has the same value, 0.01, as
-					// MOPED_NITRO_STEP.
-					_speed -= Motorcycle.WOOD1_NITRO_STEP * deltaTime;
+					_speed -= MOPED_NITRO_STEP * deltaTime;
 				}
 			}
 			else if (_speed >= MOPED_MAX_SPEED * CustomEnvironment.getMotoCoefficient(_type))
 			{
 				if (_nitroEnabled)
 				{
-					_speed += Motorcycle.WOOD1_NITRO_STEP * deltaTime * CustomEnvironment.getMotoCoefficient(_type);
+					_speed += MOPED_NITRO_STEP * deltaTime * CustomEnvironment.getMotoCoefficient(_type);
 				}
 				else
 				{
-					_speed -= Motorcycle.WOOD1_NITRO_STEP * deltaTime;
+					_speed -= MOPED_NITRO_STEP * deltaTime;
 				}
 			}
 			else if (_speed < MOPED_MAX_SPEED * CustomEnvironment.getMotoCoefficient(_type))
@@ -1337,7 +1335,7 @@ public class Motorcycle: MonoBehaviour
 				
 				if (_nitroEnabled)
 				{
-					_speed += Motorcycle.WOOD1_NITRO_STEP * deltaTime * CustomEnvironment.getMotoCoefficient(_type);
+					_speed += MOPED_NITRO_STEP * deltaTime * CustomEnvironment.getMotoCoefficient(_type);
 				}
 			}
 		}
@@ -1502,18 +1500,18 @@ public class Motorcycle: MonoBehaviour
 				_speed = SNOW1_MAX_SPEED * 1.35f * CustomEnvironment.getMotoCoefficient(_type);
 				if (!_nitroEnabled)
 				{
-					_speed -= 0.01f * deltaTime;
+					_speed -= SNOW1_NITRO_STEP * deltaTime;
 				}
 			}
 			else if (_speed >= SNOW1_MAX_SPEED * CustomEnvironment.getMotoCoefficient(_type))
 			{
 				if (_nitroEnabled)
 				{
-					_speed += 0.01f * deltaTime * CustomEnvironment.getMotoCoefficient(_type);
+					_speed += SNOW1_NITRO_STEP * deltaTime * CustomEnvironment.getMotoCoefficient(_type);
 				}
 				else
 				{
-					_speed -= 0.01f * deltaTime;
+					_speed -= SNOW1_NITRO_STEP * deltaTime;
 				}
 			}
 			else if (_speed < SNOW1_MAX_SPEED * CustomEnvironment.getMotoCoefficient(_type))
@@ -1525,7 +1523,7 @@ public class Motorcycle: MonoBehaviour
 				
 				if (_nitroEnabled)
 				{
-					_speed += 0.01f * deltaTime * CustomEnvironment.getMotoCoefficient(_type);
+					_speed += SNOW1_NITRO_STEP * deltaTime * CustomEnvironment.getMotoCoefficient(_type);
 				}
 			}
 		}
@@ -2186,12 +2184,12 @@ public class Motorcycle: MonoBehaviour
 			}
 		}
 		
-		// The scooter shows 40% of its roll, 0.4 being the value of QUADRO_HIT_RATIO.
+		// The scooter shows 40% of its roll.
 		_container.transform.rotation =
 			Quaternion.Euler(
 				0.0f,
 				_rotationY,
-				_rotationZ * QUADRO_HIT_RATIO
+				_rotationZ * 0.4f
 			);
 		
 		_container.transform.Translate(
@@ -2382,12 +2380,12 @@ public class Motorcycle: MonoBehaviour
 			}
 		}
 		
-		// The Harley shows 20% of its roll, 0.2 being the value of NO_NITRO_SCORE_MULTIPLIER.
+		// The Harley shows 20% of its roll.
 		_container.transform.rotation =
 			Quaternion.Euler(
 				0.0f,
 				_rotationY,
-				_rotationZ * NO_NITRO_SCORE_MULTIPLIER
+				_rotationZ * 0.2f
 			);
 		
 		_container.transform.Translate(
@@ -2585,12 +2583,12 @@ public class Motorcycle: MonoBehaviour
 			}
 		}
 		
-		// HONDA_SCORE_MULTIPLIER is 0.01, so only 1% of the roll reaches the body.
+		// Only 1% of the roll reaches the body.
 		_container.transform.rotation =
 			Quaternion.Euler(
 				0.0f,
 				_rotationY,
-				_rotationZ * HONDA_SCORE_MULTIPLIER
+				_rotationZ * 0.01f
 			);
 		
 		_container.transform.Translate(
