@@ -98,15 +98,13 @@ public class OtherEnvironmentObject : MonoBehaviour,CollidingObject {
 					switch(_internalHouseType)
 					{
 					case 1:
-						// In the left lane, types 1 and 3 take their x from DESTROYING_DISTANCE
-						// (-10) rather than from the left house offsets.
-						_container.transform.position=new Vector3(DESTROYING_DISTANCE,_container.transform.position.y,_container.transform.position.z);
+						_container.transform.position=new Vector3(-HOUSE_01_X_OFFSET_L,_container.transform.position.y,_container.transform.position.z);
 						break;
 					case 2:
 						_container.transform.position=new Vector3(-HOUSE_02_X_OFFSET_L,_container.transform.position.y,_container.transform.position.z);
 						break;
 					case 3:
-						_container.transform.position=new Vector3(DESTROYING_DISTANCE,_container.transform.position.y,_container.transform.position.z);
+						_container.transform.position=new Vector3(-HOUSE_03_X_OFFSET_L,_container.transform.position.y,_container.transform.position.z);
 						break;
 					}	
 				}
