@@ -142,10 +142,10 @@ public class GameLogic : MonoBehaviour
 			// isPaused guard instead.
 			_isPaused = value;
 			if(_isPaused) {
-				_gameplayUI.setActiveLayer(2);
+				_gameplayUI.setActiveLayer(GameplayUI.LAYER_PAUSE);
 				_motorcycle.pauseParticles();
 			} else {
-				_gameplayUI.setActiveLayer(1);
+				_gameplayUI.setActiveLayer(GameplayUI.LAYER_PLAY);
 				_motorcycle.resumeParticles();
 			}
 		}
@@ -161,7 +161,7 @@ public class GameLogic : MonoBehaviour
 		}
 		set
 		{
-			// Losing saves progress, reports the round and shows layer 3. It also freezes time
+			// Losing saves progress, reports the round and shows the lose layer. It also freezes time
 			// with timeScale 0, and setting lose to false brings time back.
 			_lose = value;
 			if(_lose) {
@@ -171,10 +171,10 @@ public class GameLogic : MonoBehaviour
 				StoreManager.instance.flurryLogEventWithParams("Game_Finished", "moto_" + Motorcycle._type, "score_" + (int)_score, "coins_" + _coinsCollected);
 				StoreManager.instance.unlockScreen();
 				_gameplayUI._loseMenu.setParameters((int)_score, _coinsCollected, ProgressManager.newBikeAvailable());
-				_gameplayUI.setActiveLayer(3);
+				_gameplayUI.setActiveLayer(GameplayUI.LAYER_LOSE);
 				Time.timeScale = 0;
 			} else {
-				_gameplayUI.setActiveLayer(1);
+				_gameplayUI.setActiveLayer(GameplayUI.LAYER_PLAY);
 				Time.timeScale = 1;
 			}
 		}
@@ -226,7 +226,7 @@ public class GameLogic : MonoBehaviour
 		lose = false;
 		isPaused = false;
 		
-		_gameplayUI.setActiveLayer(1);
+		_gameplayUI.setActiveLayer(GameplayUI.LAYER_PLAY);
 
 		// The table rows are indexed by Motorcycle._type. Row 3 is the Wood1 table and row 4 is
 		// the Moped table, so the order here must match the type numbering.
@@ -529,11 +529,11 @@ public class GameLogic : MonoBehaviour
 			
 			_gameplayUI.ingameCustomUpdate((int)Mathf.CeilToInt(_motorcycle.health), _coinsCollected, Mathf.FloorToInt(_score), _motorcycle._speed, _motorcycle.brakeEnabled);
 			
-			// The first run shows the help screen. Setting isPaused sets layer 2, which is then
-			// overridden here with layer 4.
+			// The first run shows the help screen. Setting isPaused sets the pause layer, which is
+			// then overridden here with the help layer.
 			if(!isPaused && !lose && !ProgressManager._helpViewed) {
 				isPaused = true;
-				_gameplayUI.setActiveLayer(4);
+				_gameplayUI.setActiveLayer(GameplayUI.LAYER_HELP);
 			}
 		}
 				

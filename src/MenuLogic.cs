@@ -251,12 +251,12 @@ public class MenuLogic : MonoBehaviour {
 			_menuUI.init();
             if (isMainMenuSync) 
             {
-				_menuUI.setActiveLayer(1);
+				_menuUI.setActiveLayer(MenuUI.LAYER_MAIN_MENU);
                 Debug.Log("MenuLogic:Start show LAYER_MAIN_MENU");
             }
             else 
             {
-				_menuUI.setActiveLayer(5);
+				_menuUI.setActiveLayer(MenuUI.LAYER_ENVIRONMENT_SELECT);
                 Debug.Log("MenuLogic:Start show LAYER_ENVIRONMENT_SELECT");
             }
 			Holoville.HOTween.HOTween.To(SplshPre.GetComponent<Renderer>().material,0.03f,new Holoville.HOTween.TweenParms().
@@ -310,7 +310,7 @@ public class MenuLogic : MonoBehaviour {
 
 
 		_menuUI.init();
-		_menuUI.setActiveLayer(1);
+		_menuUI.setActiveLayer(MenuUI.LAYER_MAIN_MENU);
 		isMainMenu = true;
 
 		audioMusic.play();
@@ -372,7 +372,7 @@ public class MenuLogic : MonoBehaviour {
 
         bypassCarsUpdate();
 
-		// On Android, Back quits only from layer 1 and only after 20 frames. Setting -50 after a
+		// On Android, Back quits only from the main menu and only after 20 frames. Setting -50 after a
 		// quit stops repeated triggers while the key is held.
 		backTimer+=1;
 		
@@ -381,7 +381,7 @@ public class MenuLogic : MonoBehaviour {
 		
 		if(Input.GetKey(KeyCode.Escape) && backTimer>=20)
 		{
-			if(MenuUI._activeLayer == 1)
+			if(MenuUI._activeLayer == MenuUI.LAYER_MAIN_MENU)
 			{
 				backTimer = -50;
 				Application.Quit();

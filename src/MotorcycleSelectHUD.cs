@@ -352,7 +352,7 @@ public class MotorcycleSelectHUD : MonoBehaviour
     private void backButtonClick(UIButton sender)
     {
         _menuLogic.isMainMenu = true;
-        _menuLogic._menuUI.setActiveLayer(5);
+        _menuLogic._menuUI.setActiveLayer(MenuUI.LAYER_ENVIRONMENT_SELECT);
     }
 
     /// <summary>
@@ -368,7 +368,7 @@ public class MotorcycleSelectHUD : MonoBehaviour
         }
         else
         {
-            _menuLogic._menuUI.setActiveLayer(8);
+            _menuLogic._menuUI.setActiveLayer(MenuUI.LAYER_MESSAGE);
         }
     }
 

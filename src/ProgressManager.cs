@@ -235,7 +235,7 @@ public class ProgressManager : MonoBehaviour {
 				
 				Debug.Log("Probably no data on server,so load the game level here");
 				MenuLogic ml = Camera.main.GetComponent<MenuLogic>();
-				ml._menuUI.setActiveLayer(5);
+				ml._menuUI.setActiveLayer(MenuUI.LAYER_ENVIRONMENT_SELECT);
 			}
 			else
 			{
@@ -268,7 +268,7 @@ public class ProgressManager : MonoBehaviour {
 				_helpViewed=Boolean.Parse(dataTemp[dataTemp.Length-1]);
 
 				MenuLogic ml = Camera.main.GetComponent<MenuLogic>();
-				ml._menuUI.setActiveLayer(5);
+				ml._menuUI.setActiveLayer(MenuUI.LAYER_ENVIRONMENT_SELECT);
 			}
 
 			});

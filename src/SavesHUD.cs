@@ -109,7 +109,7 @@ public class SavesHUD:MonoBehaviour
         if (Idnet.I.IsShowingGui()) { return; }
         Idnet.I.CurrentMode = Idnet.GameMode.LocalSave;
         ProgressManager.savesSelected = true;
-        _menuLogic._menuUI.setActiveLayer(5);
+        _menuLogic._menuUI.setActiveLayer(MenuUI.LAYER_ENVIRONMENT_SELECT);
     }
 
     private void onlineButtonClick(UIButton sender)

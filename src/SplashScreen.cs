@@ -28,13 +28,13 @@ public class SplashScreen : MonoBehaviour {
 		
 		gameObject.SetActiveRecursively(false);
 		menuLogic.isMainMenu=true;
-		menuLogic._menuUI.setActiveLayer(1);
+		menuLogic._menuUI.setActiveLayer(MenuUI.LAYER_MAIN_MENU);
 
 		audioMusic.play();
 
 		// authenticate user:
 		Social.localUser.Authenticate((bool success) => {
-			if (MenuUI._activeLayer == 1) {
+			if (MenuUI._activeLayer == MenuUI.LAYER_MAIN_MENU) {
 				menuLogic._menuUI._mainMenuHUD.showGKButtons();
 			}
 
