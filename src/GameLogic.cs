@@ -295,20 +295,20 @@ public class GameLogic : MonoBehaviour
 
 		    
 		
-		Texture ttt;
+		Texture targetTexture;
 
 		// Environment 0 uses the night reflection cube map on all cars, and every other
 		// environment uses the day map.
 		if(CustomEnvironment._type == 0)
-			ttt = nightTex;
+			targetTexture = nightTex;
 		else
-			ttt = dayTex;
+			targetTexture = dayTex;
 
-		car1.GetComponent<Renderer>().material.SetTexture("_Cube", ttt);
-		car2.GetComponent<Renderer>().material.SetTexture("_Cube", ttt);
-		car3.GetComponent<Renderer>().material.SetTexture("_Cube", ttt);
-		car4.GetComponent<Renderer>().material.SetTexture("_Cube", ttt);
-		car5.GetComponent<Renderer>().material.SetTexture("_Cube", ttt);
+		car1.GetComponent<Renderer>().material.SetTexture("_Cube", targetTexture);
+		car2.GetComponent<Renderer>().material.SetTexture("_Cube", targetTexture);
+		car3.GetComponent<Renderer>().material.SetTexture("_Cube", targetTexture);
+		car4.GetComponent<Renderer>().material.SetTexture("_Cube", targetTexture);
+		car5.GetComponent<Renderer>().material.SetTexture("_Cube", targetTexture);
 		
 		_customTerrain.setEnvironment();
 		
@@ -321,27 +321,27 @@ public class GameLogic : MonoBehaviour
 			if(i%5 == 0) {
 				temp = (Enemy)MonoBehaviour.Instantiate(_enemy1Prefab);
 
-				temp.bodyMesh.GetComponent<Renderer>().material.SetTexture("_Cube", ttt);
+				temp.bodyMesh.GetComponent<Renderer>().material.SetTexture("_Cube", targetTexture);
 
 			} else if(i%5 == 1) {
 				temp = (Enemy)MonoBehaviour.Instantiate(_enemy2Prefab);
 
-				temp.bodyMesh.GetComponent<Renderer>().material.SetTexture("_Cube", ttt);
+				temp.bodyMesh.GetComponent<Renderer>().material.SetTexture("_Cube", targetTexture);
 
 			} else if(i%5 == 2) {
 				temp = (Enemy)MonoBehaviour.Instantiate(_enemy3Prefab);
 
-				temp.bodyMesh.GetComponent<Renderer>().material.SetTexture("_Cube", ttt);
+				temp.bodyMesh.GetComponent<Renderer>().material.SetTexture("_Cube", targetTexture);
 
 			} else if(i%5 == 3) {
 				temp = (Enemy)MonoBehaviour.Instantiate(_enemy4Prefab);
 
-				temp.bodyMesh.GetComponent<Renderer>().material.SetTexture("_Cube", ttt);
-				temp.bodyMesh2.GetComponent<Renderer>().material.SetTexture("_Cube", ttt);
+				temp.bodyMesh.GetComponent<Renderer>().material.SetTexture("_Cube", targetTexture);
+				temp.bodyMesh2.GetComponent<Renderer>().material.SetTexture("_Cube", targetTexture);
 
 			} else if(i%5 == 4) {
 				temp = (Enemy)MonoBehaviour.Instantiate(_enemyCopPrefab);
-				temp.bodyMesh.GetComponent<Renderer>().material.SetTexture("_Cube", ttt);
+				temp.bodyMesh.GetComponent<Renderer>().material.SetTexture("_Cube", targetTexture);
 			}
 
 			
@@ -720,8 +720,8 @@ public class GameLogic : MonoBehaviour
 				temp.lane = 1;
 			}
 			
-			foreach(OtherEnvironmentObject temp2 in _otherEnvironmentObjectsPool) {
-				if(temp2.gameObject.active && IntersectionTest.testTwoObjects(temp.colliders, temp2.colliders)) {
+			foreach(OtherEnvironmentObject otherEnvironmentObject in _otherEnvironmentObjectsPool) {
+				if(otherEnvironmentObject.gameObject.active && IntersectionTest.testTwoObjects(temp.colliders, otherEnvironmentObject.colliders)) {
 					temp.gameObject.SetActiveRecursively(false);
 					break;
 				}

@@ -265,7 +265,7 @@ public class MenuLogic : MonoBehaviour {
 		}
 		else
 		{
-			StartCoroutine(MyMethod());
+			StartCoroutine(showMainMenuAfterSplash());
 		}
 		
 		updateBikesVisibility();
@@ -283,10 +283,10 @@ public class MenuLogic : MonoBehaviour {
 			}
 		}
 		
-		AutoLoginGUIWindowCode();
+		autoLogin();
 	}
 
-	void AutoLoginGUIWindowCode()
+	void autoLogin()
 	{
         // Any failure is only logged, so the menu keeps working without an account.
         Idnet.I.AutoLogin((user, autoLoginException) =>
@@ -303,7 +303,7 @@ public class MenuLogic : MonoBehaviour {
         });
 	}
 	
-	IEnumerator MyMethod() 
+	IEnumerator showMainMenuAfterSplash() 
 	{
 		// Gives the splash 0.8 s before the menu is built and the music starts.
 		yield return new WaitForSeconds(0.8f);

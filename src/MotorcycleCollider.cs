@@ -127,7 +127,7 @@ public class MotorcycleCollider : MonoBehaviour {
                 float _collisionMultiplier = Mathf.Sqrt(Mathf.Abs(_speedMultipler) * Mathf.Abs(_massMultipler) / _parallelMultipler * COLLISION_STRENGTH_MULTIPLIER);
 				// This softer factor uses the square root of half the speed difference and drives
 				// the knockback and tilt; the full factor sets the health loss.
-				float _collisionMultiplier2 = Mathf.Sqrt(Mathf.Sqrt(Mathf.Abs(_speedMultipler)*0.5f) * Mathf.Abs(_massMultipler) / _parallelMultipler * COLLISION_STRENGTH_MULTIPLIER);
+				float _knockbackMultiplier = Mathf.Sqrt(Mathf.Sqrt(Mathf.Abs(_speedMultipler)*0.5f) * Mathf.Abs(_massMultipler) / _parallelMultipler * COLLISION_STRENGTH_MULTIPLIER);
 				
 				
 				
@@ -136,31 +136,31 @@ public class MotorcycleCollider : MonoBehaviour {
 
                 if (Mathf.Abs(_collisionAngle) <= 90 && Mathf.Abs(_collisionAngle) >= -90)
                 {
-                    _motorcycle._rotationY = -_collisionMultiplier2 * AFTER_COLLISION_MULTIPLIER;
+                    _motorcycle._rotationY = -_knockbackMultiplier * AFTER_COLLISION_MULTIPLIER;
 					
 					// Bike types 5, 7 and 8 lean only half as much after a hit.
 					if(Motorcycle._type != 5 && Motorcycle._type != 7 && Motorcycle._type != 8)
-						_motorcycle._rotationZ = _collisionMultiplier2 * AFTER_COLLISION_MULTIPLIER;
+						_motorcycle._rotationZ = _knockbackMultiplier * AFTER_COLLISION_MULTIPLIER;
 					else
-						_motorcycle._rotationZ = _collisionMultiplier2 * AFTER_COLLISION_MULTIPLIER * 0.5f;
+						_motorcycle._rotationZ = _knockbackMultiplier * AFTER_COLLISION_MULTIPLIER * 0.5f;
 						
-                    _motorcycle._container.transform.Translate(-_collisionMultiplier2, 0, 0, _motorcycle._gizmo);
+                    _motorcycle._container.transform.Translate(-_knockbackMultiplier, 0, 0, _motorcycle._gizmo);
 
 
                     
 					
 					
                 }else{
-                    _motorcycle._rotationY = _collisionMultiplier2 * AFTER_COLLISION_MULTIPLIER;
+                    _motorcycle._rotationY = _knockbackMultiplier * AFTER_COLLISION_MULTIPLIER;
 					
 					
 					if(Motorcycle._type != 5 && Motorcycle._type != 7 && Motorcycle._type != 8)
-						_motorcycle._rotationZ = -_collisionMultiplier2 * AFTER_COLLISION_MULTIPLIER;
+						_motorcycle._rotationZ = -_knockbackMultiplier * AFTER_COLLISION_MULTIPLIER;
 					else
-	                    _motorcycle._rotationZ = -_collisionMultiplier2 * AFTER_COLLISION_MULTIPLIER * 0.5f;
+	                    _motorcycle._rotationZ = -_knockbackMultiplier * AFTER_COLLISION_MULTIPLIER * 0.5f;
 						
 						
-                    _motorcycle._container.transform.Translate(_collisionMultiplier2, 0, 0, _motorcycle._gizmo);
+                    _motorcycle._container.transform.Translate(_knockbackMultiplier, 0, 0, _motorcycle._gizmo);
 
 
                 }

@@ -72,7 +72,6 @@ public class MotorcycleSelectHUD : MonoBehaviour
 
     public bool _visible = false;
     float screen_size;
-    float temp_screen_size;
 
     /// <summary>
     /// Builds every widget once. _menuLogic must be assigned before this runs, because screen_size
@@ -82,7 +81,6 @@ public class MotorcycleSelectHUD : MonoBehaviour
     public void init(ref UIText text, ref UIToolkit mainToolkit)
 	{
         screen_size = _menuLogic.screen_size;
-        temp_screen_size = 1f;
         Vector3 offset = new Vector3(0, 0, 0);
         offset.y =  StoreManager.instance.padding * screen_size;
         _motoCharts = new int[5][];

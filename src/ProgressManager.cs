@@ -234,8 +234,8 @@ public class ProgressManager : MonoBehaviour {
 				Debug.Log("Get failed for '" + keyValuePair.Key + "'");
 				
 				Debug.Log("Probably no data on server,so load the game level here");
-				MenuLogic ml = Camera.main.GetComponent<MenuLogic>();
-				ml._menuUI.setActiveLayer(MenuUI.LAYER_ENVIRONMENT_SELECT);
+				MenuLogic menuLogic = Camera.main.GetComponent<MenuLogic>();
+				menuLogic._menuUI.setActiveLayer(MenuUI.LAYER_ENVIRONMENT_SELECT);
 			}
 			else
 			{
@@ -267,8 +267,8 @@ public class ProgressManager : MonoBehaviour {
 				_milesDriven = Single.Parse(dataTemp[dataTemp.Length-2], CultureInfo.InvariantCulture);
 				_helpViewed=Boolean.Parse(dataTemp[dataTemp.Length-1]);
 
-				MenuLogic ml = Camera.main.GetComponent<MenuLogic>();
-				ml._menuUI.setActiveLayer(MenuUI.LAYER_ENVIRONMENT_SELECT);
+				MenuLogic menuLogic = Camera.main.GetComponent<MenuLogic>();
+				menuLogic._menuUI.setActiveLayer(MenuUI.LAYER_ENVIRONMENT_SELECT);
 			}
 
 			});
