@@ -563,7 +563,7 @@ public class Motorcycle: MonoBehaviour
 		
 		switch (_type)
 		{
-			case 0:
+			case TYPE_SCOOTER:
 				_mass = SCOOTER_MASS;
 				_hitRatio = SCOOTER_HIT_RATIO;
 				_scoreMultiplier = SCOOTER_SCORE_MULTIPLIER;
@@ -576,7 +576,7 @@ public class Motorcycle: MonoBehaviour
 				
 				_dustParticles[0].transform.parent = _container.transform;
 			break;
-			case 1:
+			case TYPE_HARLEY:
 				_mass = HARLEY_MASS;
 				_hitRatio = HARLEY_HIT_RATIO;
 				_scoreMultiplier = HARLEY_SCORE_MULTIPLIER;
@@ -587,7 +587,7 @@ public class Motorcycle: MonoBehaviour
 				
 				_dustParticles[0].transform.parent = _container.transform;
 			break;
-			case 2:
+			case TYPE_HONDA:
 				_mass = HONDA_MASS;
 				_hitRatio = HONDA_HIT_RATIO;
 				_scoreMultiplier = HONDA_SCORE_MULTIPLIER;
@@ -598,7 +598,7 @@ public class Motorcycle: MonoBehaviour
 				
 				_dustParticles[0].transform.parent = _container.transform;
 			break;
-			case 4:
+			case TYPE_MOPED:
 				_mass = MOPED_MASS;
 				_hitRatio = MOPED_HIT_RATIO;
 				_scoreMultiplier = MOPED_SCORE_MULTIPLIER;
@@ -609,7 +609,7 @@ public class Motorcycle: MonoBehaviour
 				
 				_dustParticles[0].transform.parent = _container.transform;
 			break;
-			case 3:
+			case TYPE_WOOD1:
 				_mass = WOOD1_MASS;
 				_hitRatio = WOOD1_HIT_RATIO;
 				_scoreMultiplier = WOOD1_SCORE_MULTIPLIER;
@@ -620,7 +620,7 @@ public class Motorcycle: MonoBehaviour
 				
 				_dustParticles[0].transform.parent = _container.transform;
 			break;
-			case 6:
+			case TYPE_WOOD2:
 				_mass = WOOD2_MASS;
 				_hitRatio = WOOD2_HIT_RATIO;
 				_scoreMultiplier = WOOD2_SCORE_MULTIPLIER;
@@ -631,7 +631,7 @@ public class Motorcycle: MonoBehaviour
 				
 				_dustParticles[0].transform.parent = _container.transform;
 			break;
-			case 5:
+			case TYPE_QUADRO:
 				_mass = QUADRO_MASS;
 				_hitRatio = QUADRO_HIT_RATIO;
 				_scoreMultiplier = QUADRO_SCORE_MULTIPLIER;
@@ -661,7 +661,7 @@ public class Motorcycle: MonoBehaviour
 					(_dustParticles[1]).transform.localPosition.z
 				);
 			break;
-			case 7:
+			case TYPE_SNOW1:
 				_mass = SNOW1_MASS;
 				_hitRatio = SNOW1_HIT_RATIO;
 				_scoreMultiplier = SNOW1_SCORE_MULTIPLIER;
@@ -688,7 +688,7 @@ public class Motorcycle: MonoBehaviour
 					(_dustParticles[1]).transform.localPosition.z
 				);
 			break;
-			case 8:
+			case TYPE_SNOW2:
 				_mass = SNOW2_MASS;
 				_hitRatio = SNOW2_HIT_RATIO;
 				_scoreMultiplier = SNOW2_SCORE_MULTIPLIER;
@@ -789,31 +789,31 @@ public class Motorcycle: MonoBehaviour
 			inputUpdate();
 			switch (_type)
 			{
-				case 0:
+				case TYPE_SCOOTER:
 					scooterUpdate(deltaTime);
 				break;
-				case 1:
+				case TYPE_HARLEY:
 					harleyUpdate(deltaTime);
 				break;
-				case 2:
+				case TYPE_HONDA:
 					hondaUpdate(deltaTime);
 				break;
-				case 4:
+				case TYPE_MOPED:
 					mopedUpdate(deltaTime);
 				break;
-				case 5:
+				case TYPE_QUADRO:
 					quadroUpdate(deltaTime);
 				break;
-				case 7:
+				case TYPE_SNOW1:
 					snow1Update(deltaTime);
 				break;
-				case 8:
+				case TYPE_SNOW2:
 					snow2Update(deltaTime);
 				break;
-				case 3:
+				case TYPE_WOOD1:
 					wood1Update(deltaTime);
 				break;
-				case 6:
+				case TYPE_WOOD2:
 					wood2Update(deltaTime);
 				break;
 				default:

@@ -122,7 +122,7 @@ public class MotorcycleCollider : MonoBehaviour {
                 // to the left.
                 float _collisionAngle = 180 * (Mathf.Atan2(other.transform.position.z - _motorcycle._container.transform.position.z,
                     other.transform.position.x - _motorcycle._container.transform.position.x))
-                    / 3.1415926535897932384626433832795f;
+                    / Mathf.PI;
 				
                 float _collisionMultiplier = Mathf.Sqrt(Mathf.Abs(_speedMultipler) * Mathf.Abs(_massMultipler) / _parallelMultipler * COLLISION_STRENGTH_MULTIPLIER);
 				// This softer factor uses the square root of half the speed difference and drives
@@ -138,8 +138,8 @@ public class MotorcycleCollider : MonoBehaviour {
                 {
                     _motorcycle._rotationY = -_knockbackMultiplier * AFTER_COLLISION_MULTIPLIER;
 					
-					// Bike types 5, 7 and 8 lean only half as much after a hit.
-					if(Motorcycle._type != 5 && Motorcycle._type != 7 && Motorcycle._type != 8)
+					// The quad and both snow bikes lean only half as much after a hit.
+					if(Motorcycle._type != Motorcycle.TYPE_QUADRO && Motorcycle._type != Motorcycle.TYPE_SNOW1 && Motorcycle._type != Motorcycle.TYPE_SNOW2)
 						_motorcycle._rotationZ = _knockbackMultiplier * AFTER_COLLISION_MULTIPLIER;
 					else
 						_motorcycle._rotationZ = _knockbackMultiplier * AFTER_COLLISION_MULTIPLIER * 0.5f;
@@ -154,7 +154,7 @@ public class MotorcycleCollider : MonoBehaviour {
                     _motorcycle._rotationY = _knockbackMultiplier * AFTER_COLLISION_MULTIPLIER;
 					
 					
-					if(Motorcycle._type != 5 && Motorcycle._type != 7 && Motorcycle._type != 8)
+					if(Motorcycle._type != Motorcycle.TYPE_QUADRO && Motorcycle._type != Motorcycle.TYPE_SNOW1 && Motorcycle._type != Motorcycle.TYPE_SNOW2)
 						_motorcycle._rotationZ = -_knockbackMultiplier * AFTER_COLLISION_MULTIPLIER;
 					else
 	                    _motorcycle._rotationZ = -_knockbackMultiplier * AFTER_COLLISION_MULTIPLIER * 0.5f;
