@@ -588,7 +588,7 @@ public class GameLogic : MonoBehaviour
 				
 				temp.lane = CustomTerrain.getRandomLane();
 				
-				temp._container.transform.position = new Vector3(temp._container.transform.position.x, temp._container.transform.position.y, 55);
+				temp._container.transform.position = new Vector3(temp._container.transform.position.x, temp._container.transform.position.y, PowerUp.HEALTH_PACK_CREATION_DISTANCE);
 			
 			
 				// The pack moves off the lane of the first active coin found in its lane. Only one
@@ -676,7 +676,7 @@ public class GameLogic : MonoBehaviour
 	
 	private void updatePalms()
 	{
-		if(!_palmsPool[0].gameObject.active && _lastPalmMotorcycleDistance + 5.5f < _motorcycle._coveredDistance) {
+		if(!_palmsPool[0].gameObject.active && _lastPalmMotorcycleDistance + Palm.APPEAR_INTERVAL < _motorcycle._coveredDistance) {
 			_lastPalmMotorcycleDistance = _motorcycle._coveredDistance;
 			enablePalm(-1);
 		}
@@ -696,7 +696,7 @@ public class GameLogic : MonoBehaviour
 	private void enablePalm(float certainZ = -1)
 	{
 		// About 20% of palm spawn chances are skipped, to vary the spacing.
-		if(UnityEngine.Random.value < 0.8f) {
+		if(UnityEngine.Random.value < Palm.CREATION_CHANCE) {
 			Palm temp = _palmsPool[0];
 			_palmsPool.RemoveAt(0);
 			_palmsPool.Add(temp);
@@ -707,17 +707,17 @@ public class GameLogic : MonoBehaviour
 			// A certainZ of -1 means no explicit depth was given, and the default spawn depth of
 			// 60 is used.
 			if(certainZ == -1) {
-				temp._container.transform.position = new Vector3(temp._container.transform.position.x, temp._container.transform.position.y, 60);
+				temp._container.transform.position = new Vector3(temp._container.transform.position.x, temp._container.transform.position.y, Palm.CREATION_DISTANCE);
 			} else {
 				temp._container.transform.position = new Vector3(temp._container.transform.position.x, temp._container.transform.position.y, certainZ);
 			}
 			
 			// Palms alternate between lane 1 and lane 3. The lane is recorded even when the palm
 			// is hidden for overlapping an object.
-			if(_lastPalmLane == 1) {
-				temp.lane = 3;
+			if(_lastPalmLane == Palm.LEFT_LANE) {
+				temp.lane = Palm.RIGHT_LANE;
 			} else {
-				temp.lane = 1;
+				temp.lane = Palm.LEFT_LANE;
 			}
 			
 			foreach(OtherEnvironmentObject otherEnvironmentObject in _otherEnvironmentObjectsPool) {
@@ -735,10 +735,10 @@ public class GameLogic : MonoBehaviour
 	{
 		// A new coin row starts at most once every 20 distance units, and only when no row is
 		// being built, with a 50% chance. The row then continues in the else-if branch below.
-		if(_lastCoinArrayMotorcycleDistance + 20 < _motorcycle._coveredDistance && _creatingCoinCounter <= 0) {
+		if(_lastCoinArrayMotorcycleDistance + PowerUp.COIN_ARRAY_APPEAR_INTERVAL < _motorcycle._coveredDistance && _creatingCoinCounter <= 0) {
 			_lastCoinArrayMotorcycleDistance = _motorcycle._coveredDistance;
 			
-			if(UnityEngine.Random.value < 0.5f) {
+			if(UnityEngine.Random.value < PowerUp.COIN_ARRAY_CREATION_CHANCE) {
 				int tempLane = CustomTerrain.getRandomLane();
 				
 				PowerUp temp = _coinsPool[0];
@@ -750,7 +750,7 @@ public class GameLogic : MonoBehaviour
 				
 				// The spawn depth adds one frame of travel, so after this frame's move the coin
 				// sits at about 55, like the other spawns.
-				temp._container.transform.position = new Vector3(0, 0, 55 + _motorcycle._speed * _deltaTime);
+				temp._container.transform.position = new Vector3(0, 0, PowerUp.COIN_CREATION_DISTANCE + _motorcycle._speed * _deltaTime);
 				
 				temp.lane = tempLane;
 				
@@ -758,8 +758,8 @@ public class GameLogic : MonoBehaviour
 				_lastCoinLane = tempLane;
 				_creatingCoinCounter = 1;
 			}
-		} else if(_creatingCoinCounter > 0 && _creatingCoinCounter < 5) {
-			if(_lastCoinMotorcycleDistance + 2 < _motorcycle._coveredDistance) {
+		} else if(_creatingCoinCounter > 0 && _creatingCoinCounter < PowerUp.COIN_MAX_IN_A_ROW) {
+			if(_lastCoinMotorcycleDistance + PowerUp.COIN_APPEAR_INTERVAL < _motorcycle._coveredDistance) {
 				
 				PowerUp temp = _coinsPool[0];
 				_coinsPool.RemoveAt(0);
@@ -768,14 +768,14 @@ public class GameLogic : MonoBehaviour
 				temp.gameObject.SetActiveRecursively(true);
 				temp.showWithAlpha();
 				
-				temp._container.transform.position = new Vector3(0, 0, 55 + _motorcycle._speed * _deltaTime);
+				temp._container.transform.position = new Vector3(0, 0, PowerUp.COIN_CREATION_DISTANCE + _motorcycle._speed * _deltaTime);
 				
 				temp.lane = _lastCoinLane;
 				
 				_lastCoinMotorcycleDistance = _motorcycle._coveredDistance;
 				_creatingCoinCounter++;
 			}
-		} else if(_creatingCoinCounter >= 5) {
+		} else if(_creatingCoinCounter >= PowerUp.COIN_MAX_IN_A_ROW) {
 			_creatingCoinCounter = 0;
 			_lastCoinArrayMotorcycleDistance = _motorcycle._coveredDistance;
 		}
@@ -798,25 +798,25 @@ public class GameLogic : MonoBehaviour
 		
 		// The checks form an else-if chain, so at most one environment object is requested per
 		// frame, with earlier timers taking priority.
-		if(_lastOEOBridgeMotorcycleDistance + 100 < _motorcycle._coveredDistance) {
+		if(_lastOEOBridgeMotorcycleDistance + OtherEnvironmentObject.BRIDGE_APPEAR_INTERVAL < _motorcycle._coveredDistance) {
 			_oeoIndex = UnityEngine.Random.Range((int)OtherEnvironmentObject.BRIDGE_INDEXES.x, (int)OtherEnvironmentObject.BRIDGE_INDEXES.y + 1);
 			
 			_lastOEOBridgeMotorcycleDistance = _motorcycle._coveredDistance;
 			
 			_createCurrentOEO = true;
-		} else if(_lastOEOHouseMotorcycleDistance + 50 < _motorcycle._coveredDistance) {
+		} else if(_lastOEOHouseMotorcycleDistance + OtherEnvironmentObject.HOUSE_APPEAR_INTERVAL < _motorcycle._coveredDistance) {
 			_oeoIndex = UnityEngine.Random.Range((int)OtherEnvironmentObject.HOUSE_INDEXES.x, (int)OtherEnvironmentObject.HOUSE_INDEXES.y + 1);
 			
 			_lastOEOHouseMotorcycleDistance = _motorcycle._coveredDistance;
 			
 			_createCurrentOEO = true;
-		} else if(_lastOEOPitMotorcycleDistance + 200 < _motorcycle._coveredDistance) {
+		} else if(_lastOEOPitMotorcycleDistance + OtherEnvironmentObject.PIT_APPEAR_INTERVAL < _motorcycle._coveredDistance) {
 			_oeoIndex = UnityEngine.Random.Range((int)OtherEnvironmentObject.PIT_INDEXES.x, (int)OtherEnvironmentObject.PIT_INDEXES.y + 1);
 			
 			_lastOEOPitMotorcycleDistance = _motorcycle._coveredDistance;
 			
 			_createCurrentOEO = true;
-		} else if(_lastOEOBrokenCarMotorcycleDistance + 75 < _motorcycle._coveredDistance) {
+		} else if(_lastOEOBrokenCarMotorcycleDistance + OtherEnvironmentObject.BROKEN_CAR_APPEAR_INTERVAL < _motorcycle._coveredDistance) {
 			_oeoIndex = UnityEngine.Random.Range((int)OtherEnvironmentObject.BROKEN_CAR_INDEXES.x, (int)OtherEnvironmentObject.BROKEN_CAR_INDEXES.y + 1);
 			
 			_lastOEOBrokenCarMotorcycleDistance = _motorcycle._coveredDistance;
@@ -831,7 +831,7 @@ public class GameLogic : MonoBehaviour
 			// kind-specific chance must pass, and houses are rarer in environment 1.
 			if(!_otherEnvironmentObjectsPool[_oeoIndex].gameObject.active
 				&& ( 
-						(_otherEnvironmentObjectsPool[_oeoIndex]._isBridge && rand < 0.1f) 
+						(_otherEnvironmentObjectsPool[_oeoIndex]._isBridge && rand < OtherEnvironmentObject.BRIDGE_CREATION_CHANCE) 
 						
 						|| (CustomEnvironment._type == 0 && _otherEnvironmentObjectsPool[_oeoIndex]._isHouse && rand < 0.6f) 
 						
@@ -840,24 +840,24 @@ public class GameLogic : MonoBehaviour
 						|| (CustomEnvironment._type == 3 && _otherEnvironmentObjectsPool[_oeoIndex]._isHouse && rand < 0.6f)
 						|| (CustomEnvironment._type == 4 && _otherEnvironmentObjectsPool[_oeoIndex]._isHouse && rand < 0.6f)
 						
-						|| (_otherEnvironmentObjectsPool[_oeoIndex]._isPit && rand < 0.4f)
+						|| (_otherEnvironmentObjectsPool[_oeoIndex]._isPit && rand < OtherEnvironmentObject.PIT_CREATION_CHANCE)
 						
-						|| (_otherEnvironmentObjectsPool[_oeoIndex]._isBrokenCar && rand < 0.5f) 
+						|| (_otherEnvironmentObjectsPool[_oeoIndex]._isBrokenCar && rand < OtherEnvironmentObject.BROKEN_CAR_CREATION_CHANCE) 
 				)) {
 				
 				_tempOEO = _otherEnvironmentObjectsPool[_oeoIndex];
 				
 				if(UnityEngine.Random.value < 0.5) {
-					_tempOEO.lane = 1;
+					_tempOEO.lane = OtherEnvironmentObject.LEFT_LANE;
 				} else {
-					_tempOEO.lane = 3;
+					_tempOEO.lane = OtherEnvironmentObject.RIGHT_LANE;
 				}
 				
 				// Pits are placed much farther ahead, at z 200, than other objects, at z 70.
 				if(_tempOEO._isPit) {
-					_tempOEO._container.transform.position = new Vector3(_tempOEO._container.transform.position.x, _tempOEO._container.transform.position.y, 200);
+					_tempOEO._container.transform.position = new Vector3(_tempOEO._container.transform.position.x, _tempOEO._container.transform.position.y, OtherEnvironmentObject.PIT_CREATION_DISTANCE);
 				} else {
-					_tempOEO._container.transform.position = new Vector3(_tempOEO._container.transform.position.x, _tempOEO._container.transform.position.y, 70);
+					_tempOEO._container.transform.position = new Vector3(_tempOEO._container.transform.position.x, _tempOEO._container.transform.position.y, OtherEnvironmentObject.CREATION_DISTANCE);
 				}
 
 				if(_tempOEO._isBrokenCar) {
@@ -870,7 +870,7 @@ public class GameLogic : MonoBehaviour
 		
 		for(int i = 0; i < _otherEnvironmentObjectsPool.Count; i++) {
 			if(_otherEnvironmentObjectsPool[i].gameObject.active) {
-				if(_otherEnvironmentObjectsPool[i]._container.transform.position.z < -10) {
+				if(_otherEnvironmentObjectsPool[i]._container.transform.position.z < OtherEnvironmentObject.DESTROYING_DISTANCE) {
 					_otherEnvironmentObjectsPool[i].gameObject.SetActiveRecursively(false);
 				} else {
 					_otherEnvironmentObjectsPool[i].customUpdate(_deltaTime, _motorcycle._speed);
@@ -896,7 +896,7 @@ public class GameLogic : MonoBehaviour
 			// The pool works as a rotating queue. Index 0 is the next candidate, and a used item
 			// is moved to the end. If the head is still on screen, the else branch only rotates
 			// it, so this interval spawns nothing.
-			if(!_enemiesPool[0].gameObject.active && UnityEngine.Random.value < 0.8f) {
+			if(!_enemiesPool[0].gameObject.active && UnityEngine.Random.value < Enemy.CREATION_CHANCE) {
 				_tempEnemy = _enemiesPool[0];
 				_enemiesPool.RemoveAt(0);
 				_enemiesPool.Add(_tempEnemy);
@@ -909,7 +909,7 @@ public class GameLogic : MonoBehaviour
 				
 				_tempEnemy._container.transform.rotation = Quaternion.Euler(_tempEnemy._container.transform.rotation.x, 0, _tempEnemy._container.transform.rotation.z);
 				
-				_tempEnemy._container.transform.position = new Vector3(_tempEnemy._container.transform.position.x, _tempEnemy._container.transform.position.y, 65);
+				_tempEnemy._container.transform.position = new Vector3(_tempEnemy._container.transform.position.x, _tempEnemy._container.transform.position.y, Enemy.CREATION_DISTANCE);
 				// A new enemy never takes the lane of the previous one, so consecutive cars leave
 				// a gap.
 				_tempEnemy.lane = CustomTerrain.getOtherLane(_lastEnemyLane);
@@ -950,7 +950,7 @@ public class GameLogic : MonoBehaviour
 			if(_enemiesPool[i].gameObject.active) {
 				// Cops are also removed once they pull more than 65 units ahead of the rider,
 				// since they can drive faster than the rider.
-				if(_enemiesPool[i]._container.transform.position.z < -10 || (_enemiesPool[i]._isCop && _enemiesPool[i]._container.transform.position.z > _motorcycle._container.transform.position.z + 65)) {
+				if(_enemiesPool[i]._container.transform.position.z < Enemy.DESTROYING_DISTANCE || (_enemiesPool[i]._isCop && _enemiesPool[i]._container.transform.position.z > _motorcycle._container.transform.position.z + Enemy.COP_FORWARD_DESTROYING_DISTANCE)) {
 					_enemiesPool[i].gameObject.SetActiveRecursively(false);
 				} else {
 					_enemiesPool[i].customUpdate(_deltaTime, _motorcycle._speed, _enemiesPool, _otherEnvironmentObjectsPool);

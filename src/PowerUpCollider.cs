@@ -26,7 +26,7 @@ public class PowerUpCollider : MonoBehaviour {
             if(_powerUp._isCoin)
             {
                 _powerUp.gameObject.SetActiveRecursively(false);
-                _gameLogic._score += 10;
+                _gameLogic._score += PowerUp.COIN_POINTS;
                 _gameLogic._coinsCollected += 1;
                 _motorcycle.GetComponent<AudioSource>().PlayOneShot(_motorcycle._au_coinSound,0.3f);
             }else if(_powerUp._isHealthPack)
@@ -36,7 +36,7 @@ public class PowerUpCollider : MonoBehaviour {
                 // at roughly zero health or below.
                 if (_motorcycle.health >= 0.0010001f)
                 {
-                    _motorcycle.health += 20.0f;
+                    _motorcycle.health += PowerUp.HEALTH_PACK_POINTS;
                     _motorcycle.GetComponent<AudioSource>().PlayOneShot(_motorcycle._au_healthSound,1.5f);
                 }
             }
