@@ -76,7 +76,7 @@ public class MenuLogic : MonoBehaviour {
 
 		set
 		{
-			if (value >= 0 && value < 5)
+			if (value >= 0 && value < Motorcycle.TOTAL_TYPES)
 			{
                 
 				// A bike still ahead of the display spot in z scrolls right (positive z) into
@@ -119,7 +119,7 @@ public class MenuLogic : MonoBehaviour {
 
 		set
 		{
-			if (value >= 0 && value < 5 && value != _currentSelectedEnvironmentIndex)
+			if (value >= 0 && value < CustomEnvironment.TOTAL_TYPES && value != _currentSelectedEnvironmentIndex)
 			{
 				_currentSelectedEnvironmentIndex = value;
 				CustomEnvironment._type= _currentSelectedEnvironmentIndex;
@@ -423,7 +423,7 @@ public class MenuLogic : MonoBehaviour {
 			// one step. The loop assumes at least five bikes.
 			if(_motorcycles[0].transform.position.z > (MOTORCYCLE_POSITION.z - MOTORCYCLE_POSITION.z*2) + SWITCH_MOTORCYCLE_SPEED)
 			{
-				for (int a=0;a<5;a++)
+				for (int a=0;a<Motorcycle.TOTAL_TYPES;a++)
 				{
 					_motorcycles[a].transform.Translate(0.0f,0.0f,-SWITCH_MOTORCYCLE_SPEED * _deltaTime);
 				}
@@ -439,7 +439,7 @@ public class MenuLogic : MonoBehaviour {
 			// caused by a variable frame time.
 			if(_motorcycles[currentSelectedMotorcycleIndex].transform.position.z < MOTORCYCLE_POSITION.z - SWITCH_MOTORCYCLE_SPEED)
 			{
-				for (int a=0;a<5;a++)
+				for (int a=0;a<Motorcycle.TOTAL_TYPES;a++)
 				{
 					_motorcycles[a].transform.Translate(0.0f,0.0f,SWITCH_MOTORCYCLE_SPEED * _deltaTime);
 				}

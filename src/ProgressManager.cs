@@ -61,8 +61,8 @@ public class ProgressManager : MonoBehaviour {
 		_milesDriven = 0;
 		_helpViewed=false;
 		
-		_motorcyclesStatus=new bool[5];
-		for(int i=0; i<5; i++) {
+		_motorcyclesStatus=new bool[Motorcycle.TOTAL_TYPES];
+		for(int i=0; i<Motorcycle.TOTAL_TYPES; i++) {
 			if (i==0)
 			{
 				_motorcyclesStatus[i]=true;
@@ -72,8 +72,8 @@ public class ProgressManager : MonoBehaviour {
 			}
 		}	
 		
-		_environmentStatus=new bool[5];
-		for(int i=0; i<5; i++) {
+		_environmentStatus=new bool[CustomEnvironment.TOTAL_TYPES];
+		for(int i=0; i<CustomEnvironment.TOTAL_TYPES; i++) {
 			if (i==0)
 			{
 				_environmentStatus[i]=true;
@@ -83,7 +83,7 @@ public class ProgressManager : MonoBehaviour {
 			}
 		}	
 		
-		_achievements=new Achievement[8];
+		_achievements=new Achievement[Achievement.TOTAL_ACHIEVEMENTS];
 		for(int i=0;i<_achievements.Length;i++){
 			_achievements[i]=new Achievement(i,false);
 		}
@@ -104,13 +104,13 @@ public class ProgressManager : MonoBehaviour {
 		_helpViewed=Convert.ToBoolean(PlayerPrefs.GetString(SaveKeys.BOOL_HELP_VIEWED));
 		
 		
-		_motorcyclesStatus=new bool[5];
+		_motorcyclesStatus=new bool[Motorcycle.TOTAL_TYPES];
 		
 		
 		// The presence of the fifth bike key marks a save written in the 5-slot layout, which is
 		// then read directly.
-		if(PlayerPrefs.HasKey(SaveKeys.NA_MOTORCYCLE_STATUS+(5-1))){
-			for(int i=0; i<5; i++) {
+		if(PlayerPrefs.HasKey(SaveKeys.NA_MOTORCYCLE_STATUS+(Motorcycle.TOTAL_TYPES-1))){
+			for(int i=0; i<Motorcycle.TOTAL_TYPES; i++) {
 				_motorcyclesStatus[i]=Convert.ToBoolean(PlayerPrefs.GetString(SaveKeys.NA_MOTORCYCLE_STATUS+i));	
 			}
 		}
@@ -118,7 +118,7 @@ public class ProgressManager : MonoBehaviour {
 			// Fallback for saves without the fifth bike key: slot 3 starts locked, slot 4 is read
 			// from the stored index 3, and branches for i of 6 or more never run while the loop
 			// stops at 5.
-			for(int i=0; i<5; i++) {
+			for(int i=0; i<Motorcycle.TOTAL_TYPES; i++) {
 				if(i<3){
 					_motorcyclesStatus[i]=Convert.ToBoolean(PlayerPrefs.GetString(SaveKeys.NA_MOTORCYCLE_STATUS+i));	
 				}
@@ -136,8 +136,8 @@ public class ProgressManager : MonoBehaviour {
 				}
 			}	
 		}
-		_environmentStatus=new bool[5]; 
-		for(int i=0; i<5; i++) {
+		_environmentStatus=new bool[CustomEnvironment.TOTAL_TYPES]; 
+		for(int i=0; i<CustomEnvironment.TOTAL_TYPES; i++) {
 			// Scene flags missing from older saves load as locked instead of failing to parse.
 			if(PlayerPrefs.HasKey(SaveKeys.NA_ENVIRONMENT_STATUS+i)){
 				_environmentStatus[i]=Convert.ToBoolean(PlayerPrefs.GetString(SaveKeys.NA_ENVIRONMENT_STATUS+i));	
@@ -146,7 +146,7 @@ public class ProgressManager : MonoBehaviour {
 				_environmentStatus[i]=false;
 			}
 		}		
-		_achievements=new Achievement[8];
+		_achievements=new Achievement[Achievement.TOTAL_ACHIEVEMENTS];
 		
 		for(int i=0;i<_achievements.Length;i++){
 			_achievements[i]=new Achievement(i,Convert.ToBoolean(PlayerPrefs.GetString(SaveKeys.NA_ACHIEVEMENT+i)));
@@ -171,10 +171,10 @@ public class ProgressManager : MonoBehaviour {
 		PlayerPrefs.SetFloat(SaveKeys.FLOAT_MILES_DRIVEN, _milesDriven);
 		PlayerPrefs.SetString(SaveKeys.BOOL_HELP_VIEWED, _helpViewed.ToString());
 		
-		for(int i=0; i<5; i++) {
+		for(int i=0; i<Motorcycle.TOTAL_TYPES; i++) {
 			PlayerPrefs.SetString(SaveKeys.NA_MOTORCYCLE_STATUS+i, _motorcyclesStatus[i].ToString());
 		}
-		for(int i=0; i<5; i++) {
+		for(int i=0; i<CustomEnvironment.TOTAL_TYPES; i++) {
 			PlayerPrefs.SetString(SaveKeys.NA_ENVIRONMENT_STATUS+i, _environmentStatus[i].ToString());
 		}
 			
@@ -203,12 +203,12 @@ public class ProgressManager : MonoBehaviour {
 		// help flag, all separated by '|'. Achievements and rewards are not included.
 		string dataToSave = string.Empty;				
 		               
-		for(int i=0; i<5; i++) {
+		for(int i=0; i<Motorcycle.TOTAL_TYPES; i++) {
 			dataToSave += _motorcyclesStatus[i].ToString(); 
 			dataToSave += "|"; 
 		}
 
-		for(int i=0; i<5; i++) {
+		for(int i=0; i<CustomEnvironment.TOTAL_TYPES; i++) {
 			dataToSave += _environmentStatus[i].ToString(); 
 			dataToSave += "|";  
 		}
@@ -251,12 +251,12 @@ public class ProgressManager : MonoBehaviour {
 				string value = keyValuePair.Value;
 				string[] dataTemp = value.Split('|');
 				
-				for(int i=0; i<5; i++) {
+				for(int i=0; i<Motorcycle.TOTAL_TYPES; i++) {
 					_motorcyclesStatus[i]=Boolean.Parse(dataTemp[i]); 
 				}
 					
-				for(int i=0; i<5; i++) {
-					_environmentStatus[i]=Boolean.Parse(dataTemp[5+i]); 
+				for(int i=0; i<CustomEnvironment.TOTAL_TYPES; i++) {
+					_environmentStatus[i]=Boolean.Parse(dataTemp[Motorcycle.TOTAL_TYPES+i]); 
 				}
 					
 				// The totals are read from the end of the list, so they stay correct even if more
@@ -308,7 +308,7 @@ public class ProgressManager : MonoBehaviour {
 	}
 	
 	public static bool newBikeAvailable(){
-		for(int i=0;i<5;i++){
+		for(int i=0;i<Motorcycle.TOTAL_TYPES;i++){
 			if(!getMotorcycleUnlockedStatus(i)&&ableToBuyMotorcycle(i)){
 				return true;
 			}
@@ -410,7 +410,7 @@ public class ProgressManager : MonoBehaviour {
 		if(!_achievements[Achievement.ACHIEVEMENT_HIT_THE_COP]._unlocked && hitTheCop)
 		{
 			_achievements[Achievement.ACHIEVEMENT_HIT_THE_COP]._unlocked=true;
-			gameLogic.activateAchievement(0);
+			gameLogic.activateAchievement(Achievement.ACHIEVEMENT_HIT_THE_COP);
 			if (User.LoggedIn()){
 				Idnet.I.UnlockAchievement(new AchievementUnlocker ("Hit the Cop", "YOUR_ACHIEVEMENT1_ID"),null);
 			}
@@ -420,7 +420,7 @@ public class ProgressManager : MonoBehaviour {
 		if(!_achievements[Achievement.ACHIEVEMENT_COLLECT_500_COINS]._unlocked && (currentCoinsCollected+_allTimeCoins>=500))
 		{
 			_achievements[Achievement.ACHIEVEMENT_COLLECT_500_COINS]._unlocked=true;
-			gameLogic.activateAchievement(1);
+			gameLogic.activateAchievement(Achievement.ACHIEVEMENT_COLLECT_500_COINS);
 			if (User.LoggedIn())
 			{
 				Idnet.I.UnlockAchievement(new AchievementUnlocker ("Collect 500 Coins", "YOUR_ACHIEVEMENT2_ID"),null);
@@ -429,7 +429,7 @@ public class ProgressManager : MonoBehaviour {
 		if(!_achievements[Achievement.ACHIEVEMENT_COLLECT_1000_COINS]._unlocked && (currentCoinsCollected+_allTimeCoins>=1000))
 		{
 			_achievements[Achievement.ACHIEVEMENT_COLLECT_1000_COINS]._unlocked=true;
-			gameLogic.activateAchievement(2);
+			gameLogic.activateAchievement(Achievement.ACHIEVEMENT_COLLECT_1000_COINS);
 			if (User.LoggedIn())
 			{
 				Idnet.I.UnlockAchievement(new AchievementUnlocker ("Collect 1000 Coins", "YOUR_ACHIEVEMENT3_ID"),null);
@@ -439,7 +439,7 @@ public class ProgressManager : MonoBehaviour {
 		if(!_achievements[Achievement.ACHIEVEMENT_COLLECT_2000_COINS]._unlocked && (currentCoinsCollected+_allTimeCoins>=2000))
 		{
 			_achievements[Achievement.ACHIEVEMENT_COLLECT_2000_COINS]._unlocked=true;
-			gameLogic.activateAchievement(3);
+			gameLogic.activateAchievement(Achievement.ACHIEVEMENT_COLLECT_2000_COINS);
 			if (User.LoggedIn())
 			{
 				Idnet.I.UnlockAchievement(new AchievementUnlocker ("Collect 2000 Coins", "YOUR_ACHIEVEMENT4_ID"),null);
@@ -449,7 +449,7 @@ public class ProgressManager : MonoBehaviour {
 		if(!_achievements[Achievement.ACHIEVEMENT_FIRST_BLOOD]._unlocked && motorcycleIsDead)
 		{
 			_achievements[Achievement.ACHIEVEMENT_FIRST_BLOOD]._unlocked=true;
-			gameLogic.activateAchievement(4);
+			gameLogic.activateAchievement(Achievement.ACHIEVEMENT_FIRST_BLOOD);
 			if (User.LoggedIn())
 			{
 				Idnet.I.UnlockAchievement(new AchievementUnlocker ("First Blood", "YOUR_ACHIEVEMENT5_ID"),null);
@@ -458,7 +458,7 @@ public class ProgressManager : MonoBehaviour {
 		if(!_achievements[Achievement.ACHIEVEMENT_DRIVE_100_MILES]._unlocked && (_milesDriven+currentMilesDriven)>=100)
 		{
 			_achievements[Achievement.ACHIEVEMENT_DRIVE_100_MILES]._unlocked=true;
-			gameLogic.activateAchievement(5);
+			gameLogic.activateAchievement(Achievement.ACHIEVEMENT_DRIVE_100_MILES);
 			if (User.LoggedIn())
 			{
 				Idnet.I.UnlockAchievement(new AchievementUnlocker ("Drive 100 Miles", "YOUR_ACHIEVEMENT6_ID"),null);
@@ -467,7 +467,7 @@ public class ProgressManager : MonoBehaviour {
 		if(!_achievements[Achievement.ACHIEVEMENT_DRIVE_300_MILES]._unlocked && (_milesDriven+currentMilesDriven)>=300)
 		{
 			_achievements[Achievement.ACHIEVEMENT_DRIVE_300_MILES]._unlocked=true;
-			gameLogic.activateAchievement(6);
+			gameLogic.activateAchievement(Achievement.ACHIEVEMENT_DRIVE_300_MILES);
 			if (User.LoggedIn())
 			{
 				Idnet.I.UnlockAchievement(new AchievementUnlocker ("Drive 300 Miles", "YOUR_ACHIEVEMENT7_ID"),null);
@@ -476,7 +476,7 @@ public class ProgressManager : MonoBehaviour {
 		if(!_achievements[Achievement.ACHIEVEMENT_TWO_MILES_WITHOUT_HIT]._unlocked && (milesWithoutHit>=2f))
 		{
 			_achievements[Achievement.ACHIEVEMENT_TWO_MILES_WITHOUT_HIT]._unlocked=true;
-			gameLogic.activateAchievement(7);
+			gameLogic.activateAchievement(Achievement.ACHIEVEMENT_TWO_MILES_WITHOUT_HIT);
 			if (User.LoggedIn())
 			{
 				Idnet.I.UnlockAchievement(new AchievementUnlocker ("Two Miles Without Hit", "YOUR_ACHIEVEMENT8_ID"),null);
