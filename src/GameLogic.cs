@@ -504,7 +504,7 @@ public class GameLogic : MonoBehaviour
 			// grows with the fourth power of the bike's coefficient, so a coefficient of 1.2 gives
 			// about twice the score of 1.0.
 			if(!_motorcycle.nitroEnabled || _motorcycle.brake) {
-				_score += _motorcycle._speed * _motorcycle._scoreMultiplier * 0.2f * _deltaTime * 100.0f * Mathf.Pow(CustomEnvironment.getMotoCoefficient(Motorcycle._type), 4);
+				_score += _motorcycle._speed * _motorcycle._scoreMultiplier * Motorcycle.NO_NITRO_SCORE_MULTIPLIER * _deltaTime * 100.0f * Mathf.Pow(CustomEnvironment.getMotoCoefficient(Motorcycle._type), 4);
 			} else {
 				_score += _motorcycle._speed * _motorcycle._scoreMultiplier * _deltaTime * 100.0f * Mathf.Pow(CustomEnvironment.getMotoCoefficient(Motorcycle._type), 4);
 			}
@@ -527,7 +527,7 @@ public class GameLogic : MonoBehaviour
 			
 			updateObjectsAlpha();
 			
-			_gameplayUI.ingameCustomUpdate((int)Mathf.CeilToInt(_motorcycle.health), _coinsCollected, Mathf.FloorToInt(_score), _motorcycle._speed, _motorcycle.brakeEnabled);
+			_gameplayUI.ingameCustomUpdate(Mathf.CeilToInt(_motorcycle.health), _coinsCollected, Mathf.FloorToInt(_score), _motorcycle._speed, _motorcycle.brakeEnabled);
 			
 			// The first run shows the help screen. Setting isPaused sets the pause layer, which is
 			// then overridden here with the help layer.

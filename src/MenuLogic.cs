@@ -366,7 +366,7 @@ public class MenuLogic : MonoBehaviour {
 		
 		// Scales frame time to 30 fps units, so each per-frame step below is tuned as movement per
 		// frame at the target rate.
-		_deltaTime = Time.deltaTime * 30;
+		_deltaTime = Time.deltaTime * GameLogic.TARGET_FRAMERATE;
 
         updateMotorcycleScroll();
 

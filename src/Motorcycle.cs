@@ -450,8 +450,6 @@ public class Motorcycle: MonoBehaviour
 					_dustParticles[p].gameObject.SetActiveRecursively(value);
 				}
 			}
-			
-			return;
 		}
 	}
 	
@@ -483,7 +481,6 @@ public class Motorcycle: MonoBehaviour
 			{
 				_health = value;
 			}
-			return;
 		}
 	}
 	public float _healthPackAppearInterval;
@@ -533,8 +530,6 @@ public class Motorcycle: MonoBehaviour
 				}
 				this.GetComponent <AudioSource>().PlayOneShot(_au_zanosSound);
 			}
-			
-			return;
 		}
 	}
 	
@@ -650,15 +645,15 @@ public class Motorcycle: MonoBehaviour
 				// parenting.
 				_dustParticles[0].transform.localPosition = new Vector3(
 					-0.3f, 
-					(_dustParticles[0]).transform.localPosition.y, 
-					(_dustParticles[0]).transform.localPosition.z
+					_dustParticles[0].transform.localPosition.y, 
+					_dustParticles[0].transform.localPosition.z
 				);
 				
 				_dustParticles[1].transform.parent = _container.transform;
 				_dustParticles[1].transform.localPosition = new Vector3(
 					0.3f, 
-					(_dustParticles[1]).transform.localPosition.y, 
-					(_dustParticles[1]).transform.localPosition.z
+					_dustParticles[1].transform.localPosition.y, 
+					_dustParticles[1].transform.localPosition.z
 				);
 			break;
 			case TYPE_SNOW1:
@@ -677,15 +672,15 @@ public class Motorcycle: MonoBehaviour
 				_dustParticles[0].transform.parent = _container.transform;
 				_dustParticles[0].transform.localPosition = new Vector3(
 					-0.3f, 
-					(_dustParticles[0]).transform.localPosition.y, 
-					(_dustParticles[0]).transform.localPosition.z
+					_dustParticles[0].transform.localPosition.y, 
+					_dustParticles[0].transform.localPosition.z
 				);
 				
 				_dustParticles[1].transform.parent = _container.transform;
 				_dustParticles[1].transform.localPosition = new Vector3(
 					0.3f, 
-					(_dustParticles[1]).transform.localPosition.y, 
-					(_dustParticles[1]).transform.localPosition.z
+					_dustParticles[1].transform.localPosition.y, 
+					_dustParticles[1].transform.localPosition.z
 				);
 			break;
 			case TYPE_SNOW2:
@@ -704,15 +699,15 @@ public class Motorcycle: MonoBehaviour
 				_dustParticles[0].transform.parent = _container.transform;
 				_dustParticles[0].transform.localPosition = new Vector3(
 					-0.3f, 
-					(_dustParticles[0]).transform.localPosition.y, 
-					(_dustParticles[0]).transform.localPosition.z
+					_dustParticles[0].transform.localPosition.y, 
+					_dustParticles[0].transform.localPosition.z
 				);
 				
 				_dustParticles[1].transform.parent = _container.transform;
 				_dustParticles[1].transform.localPosition = new Vector3(
 					0.3f, 
-					(_dustParticles[1]).transform.localPosition.y, 
-					(_dustParticles[1]).transform.localPosition.z
+					_dustParticles[1].transform.localPosition.y, 
+					_dustParticles[1].transform.localPosition.z
 				);
 			break;
 			default:
@@ -855,8 +850,6 @@ public class Motorcycle: MonoBehaviour
 		// Distance is speed times deltaTime. Example: speed 1.1 over 60 units of deltaTime adds
 		// 66.
 		_coveredDistance += _speed * deltaTime;
-		
-		return;
 	}
 	
 	/// <summary>
@@ -887,8 +880,6 @@ public class Motorcycle: MonoBehaviour
 		_turnRight = Input.GetKey(KeyCode.RightArrow);
 		
 		_deviceAcceleration = 1.0f;
-		
-		return;
 	}
 	
 	/// <summary>
@@ -1111,8 +1102,6 @@ public class Motorcycle: MonoBehaviour
 		
 		// The shadow follows yaw only, so it stays flat on the ground while the body leans.
 		_shadow.transform.rotation = Quaternion.Euler(0.0f, _rotationY, 0.0f);
-		
-		return;
 	}
 	
 	private void wood1Update(float deltaTime)
@@ -1299,8 +1288,6 @@ public class Motorcycle: MonoBehaviour
 		}
 		
 		_shadow.transform.rotation = Quaternion.Euler(0.0f, _rotationY, 0.0f);
-		
-		return;
 	}
 	
 	private void mopedUpdate(float deltaTime)
@@ -1455,14 +1442,14 @@ public class Motorcycle: MonoBehaviour
 		
 		if (offRoad)
 		{
-			health -= Motorcycle.OFFROAD_HEALTH_VANISHER * _speed * deltaTime * 1.2f;
+			health -= OFFROAD_HEALTH_VANISHER * _speed * deltaTime * 1.2f;
 			
 			_rotationY += UnityEngine.Random.Range(-0.5f, 0.5f) * MOPED_OFFROAD_TURN_MULTIPLIER * deltaTime;
 			_rotationZ += UnityEngine.Random.Range(-0.5f, 0.5f) * MOPED_OFFROAD_TURN_MULTIPLIER * deltaTime;
 			
-			if (_speed > Motorcycle.MAX_SPEED_OFFROAD && _speed > _speedWhenBrakeStarted - 1.0f / 2.0f * _speedWhenBrakeStarted)
+			if (_speed > MAX_SPEED_OFFROAD && _speed > _speedWhenBrakeStarted - 1.0f / 2.0f * _speedWhenBrakeStarted)
 			{
-				_speed -= Motorcycle.OFFROAD_SPEED_STEP * deltaTime;
+				_speed -= OFFROAD_SPEED_STEP * deltaTime;
 			}
 		}
 		
@@ -1485,8 +1472,6 @@ public class Motorcycle: MonoBehaviour
 		}
 		
 		_shadow.transform.rotation = Quaternion.Euler(0.0f, _rotationY, 0.0f);
-		
-		return;
 	}
 	
 	private void snow1Update(float deltaTime)
@@ -1672,8 +1657,6 @@ public class Motorcycle: MonoBehaviour
 		}
 		
 		_shadow.transform.rotation = Quaternion.Euler(0.0f, _rotationY, 0.0f);
-		
-		return;
 	}
 	
 	private void snow2Update(float deltaTime)
@@ -1849,8 +1832,6 @@ public class Motorcycle: MonoBehaviour
 		}
 		
 		_shadow.transform.rotation = Quaternion.Euler(0.0f, _rotationY, 0.0f);
-		
-		return;
 	}
 	
 	/// <summary>
@@ -2015,8 +1996,6 @@ public class Motorcycle: MonoBehaviour
 		}
 		
 		_shadow.transform.rotation = Quaternion.Euler(0.0f, _rotationY, 0.0f);
-		
-		return;
 	}
 	
 	private void scooterUpdate(float deltaTime)
@@ -2653,8 +2632,6 @@ public class Motorcycle: MonoBehaviour
 			_rotationY = 0.0f;
 			_rotationZ = 0.0f;
 		}
-		
-		return;
 	}
 	
 	private float _deviceAcceleration;
@@ -2671,7 +2648,6 @@ public class Motorcycle: MonoBehaviour
 			_brakeStartedTime = Time.time;
 			_brakeTimerStarted = true;
 		}
-		return;
 	}
 	
 	private void updateBrakeTimer()
@@ -2683,8 +2659,6 @@ public class Motorcycle: MonoBehaviour
 			_brakeEnabled = true;
 			_brakeTimerStarted = false;
 		}
-		
-		return;
 	}
 	
 	/// <summary>
