@@ -28,7 +28,7 @@ public class MenuJobTests
 	static string[] prefs() { return File.ReadAllLines(Game.prefs); }
 
 	[Fact]
-	public void J1_start_and_splash_end_in_the_main_menu_with_music()
+	public void start_and_splash_end_in_the_main_menu_with_music()
 	{
 		Game.start();
 		StringWriter output = log();
@@ -55,7 +55,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J2_main_menu_buttons_lead_to_their_screens_and_sites()
+	public void main_menu_buttons_lead_to_their_screens_and_sites()
 	{
 		menu();
 		StringWriter output = log();
@@ -75,7 +75,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J3_save_mode_goes_on_locally_or_loads_the_account()
+	public void save_mode_goes_on_locally_or_loads_the_account()
 	{
 		menu();
 		StringWriter output = log();
@@ -99,7 +99,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J4_environment_select_browses_buys_and_goes_on()
+	public void environment_select_browses_buys_and_goes_on()
 	{
 		menu();
 		Game.run("tap btn_play.png", "tap btn_play.png 2");
@@ -128,7 +128,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J5_bike_select_browses_buys_and_starts_the_ride()
+	public void bike_select_browses_buys_and_starts_the_ride()
 	{
 		menu();
 		MotorcycleSelectHUD hud = Game.find<MenuUI>()._motorcycleSelectHUD;
@@ -158,7 +158,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J6_message_back_returns_to_the_screen_before_it()
+	public void message_back_returns_to_the_screen_before_it()
 	{
 		menu();
 		Game.run("tap btn_play.png", "tap btn_play.png 2", "tap btn_go.png", "tap btn_arrow_select_moto.png 2");
@@ -171,7 +171,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J7_credits_screen_shows_the_credits_and_goes_back()
+	public void credits_screen_shows_the_credits_and_goes_back()
 	{
 		menu();
 		Assert.Equal("text: DESIGN THE DESIGN TEAM  PROGRAMMING THE PROGRAMMING TEAM  ART THE ART TEAM  MUSIC THE MUSIC TEAM  THANKS FOR PLAYING\nbutton: btn_back.png", Game.run("tap btn_credits.png", "screen"));
@@ -179,7 +179,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J8_achievements_screen_marks_each_of_the_eight()
+	public void achievements_screen_marks_each_of_the_eight()
 	{
 		menu();
 		ProgressManager._achievements[Achievement.ACHIEVEMENT_FIRST_BLOOD]._unlocked = true;
@@ -195,7 +195,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J9_daily_reward_is_shown_once_collected_and_saved()
+	public void daily_reward_is_shown_once_collected_and_saved()
 	{
 		Game.start();
 		Assert.Equal("text: DAY 1\ntext: 25 COINS\nbutton: btn_collect.png", Game.run("frames 40", "screen"));
@@ -214,7 +214,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J10_shop_grants_paid_purchases()
+	public void shop_grants_paid_purchases()
 	{
 		menu();
 		Billing.Store.answerPaid(true);
@@ -230,7 +230,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J11_settings_switch_the_music_and_the_quality()
+	public void settings_switch_the_music_and_the_quality()
 	{
 		menu();
 		Assert.StartsWith("text: SOUND: OFF", Game.run("tap btn_settings.png", "tap btn_sound.png", "screen"));
@@ -246,7 +246,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J12_progress_is_saved_and_loaded_locally_and_online()
+	public void progress_is_saved_and_loaded_locally_and_online()
 	{
 		File.Delete(Game.idnet);
 		MenuRuleTests.writeSave("motorcycleStatus0\tTrue", "motorcycleStatus1\tTrue", "motorcycleStatus2\tFalse", "motorcycleStatus3\tTrue",
@@ -277,7 +277,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J13_cars_loop_and_android_back_quits_from_the_main_menu()
+	public void cars_loop_and_android_back_quits_from_the_main_menu()
 	{
 		Game.start(false, "--platform", "Android");
 		UnityEngine.Random.InitState(1);

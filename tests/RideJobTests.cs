@@ -30,7 +30,7 @@ public class RideJobTests
 	}
 
 	[Fact]
-	public void J14_the_chosen_bike_speeds_up_takes_nitro_brakes_and_steers_off_road_up_to_the_limit()
+	public void the_chosen_bike_speeds_up_takes_nitro_brakes_and_steers_off_road_up_to_the_limit()
 	{
 		GameLogic g = ride(1, 4);
 		Motorcycle m = g._motorcycle;
@@ -64,7 +64,7 @@ public class RideJobTests
 	}
 
 	[Fact]
-	public void J15_traffic_scenery_and_pickups_spawn_in_lanes_and_their_pools_are_reused()
+	public void traffic_scenery_and_pickups_spawn_in_lanes_and_their_pools_are_reused()
 	{
 		GameLogic g = ride();
 		Motorcycle m = g._motorcycle;
@@ -99,7 +99,7 @@ public class RideJobTests
 	}
 
 	[Fact]
-	public void J16_hitting_a_car_costs_health_and_throws_the_bike_aside_and_pickups_pay()
+	public void hitting_a_car_costs_health_and_throws_the_bike_aside_and_pickups_pay()
 	{
 		GameLogic g = ride();
 		Motorcycle m = g._motorcycle;
@@ -137,7 +137,7 @@ public class RideJobTests
 	}
 
 	[Fact]
-	public void J17_the_hud_follows_the_ride_pauses_on_its_button_and_android_back_and_helps_once()
+	public void the_hud_follows_the_ride_pauses_on_its_button_and_android_back_and_helps_once()
 	{
 		GameLogic g = ride(0, 0, false, "--platform", "Android");
 		Motorcycle m = g._motorcycle;
@@ -159,7 +159,7 @@ public class RideJobTests
 	}
 
 	[Fact]
-	public void J18_health_at_zero_crashes_the_bike_and_the_lose_screen_saves_and_leads_on()
+	public void health_at_zero_crashes_the_bike_and_the_lose_screen_saves_and_leads_on()
 	{
 		GameLogic g = ride();
 		Motorcycle m = g._motorcycle;
@@ -203,7 +203,7 @@ public class RideJobTests
 	}
 
 	[Fact]
-	public void J19_achievements_unlock_once_during_a_run_and_are_saved()
+	public void achievements_unlock_once_during_a_run_and_are_saved()
 	{
 		GameLogic g = ride(0, 0, true);
 		Motorcycle m = g._motorcycle;
