@@ -12,7 +12,7 @@ public class MotorcycleSelectHUD : MonoBehaviour
     /// last four chart arrays below are never read.
     /// </summary>
     private const int motorcyclesCount = 9;
-    private const int _maxSpeed = 10;
+    private const int _maxRating = 10;
 
     private UIToolkit _mainToolkit;
     public MenuLogic _menuLogic;
@@ -26,7 +26,7 @@ public class MotorcycleSelectHUD : MonoBehaviour
     private UITextInstance _notAvailableText;
 
     /// <summary>
-    /// Each chart is {speed, steering, health}, each rating out of _maxSpeed segments; a value
+    /// Each chart is {speed, steering, health}, each rating out of _maxRating segments; a value
     /// above 10 would just fill every segment.
     /// </summary>
     private static int[] _scooterChart = {3,4,3};
@@ -134,7 +134,7 @@ public class MotorcycleSelectHUD : MonoBehaviour
 
         // Draws ten segments per rating: the first N use the filled image, the rest the empty one.
         // For example, speed 6 gives six filled and four empty segments.
-        for (int counter = 0; counter < _maxSpeed; counter++)
+        for (int counter = 0; counter < _maxRating; counter++)
 		{
 			UISprite motosSpeed = null;
 			if(counter < _motoCharts[counterMoto][0])
@@ -355,7 +355,7 @@ public class MotorcycleSelectHUD : MonoBehaviour
 
     /// <summary>
     /// After a successful purchase the 3D vehicles and this screen are refreshed to show the
-    /// unlock; if the purchase fails, layer 8 is opened instead.
+    /// unlock; if the purchase fails, the message layer is opened instead.
     /// </summary>
     private void buyButtonClick(UIButton sender)
     {
