@@ -1091,7 +1091,7 @@ public class Motorcycle: MonoBehaviour
 		
 		// Past the ±5 road edge the body is raised to 0.06 so it sits on the verge. On the road it
 		// stays at 0.
-		if (_container.transform.position.x < -5.0f || _container.transform.position.x > 5.0f)
+		if (_container.transform.position.x < -CustomTerrain.OFFROAD_BEGIN_X || _container.transform.position.x > CustomTerrain.OFFROAD_BEGIN_X)
 		{
 			_container.transform.position = new Vector3(_container.transform.position.x, 0.06f, _container.transform.position.z);
 		}
@@ -1251,9 +1251,9 @@ public class Motorcycle: MonoBehaviour
 		{
 			_rotationZ = WOOD1_MAX_ROTATION_Z;
 		}
-		else if (_rotationZ < -35.0f)
+		else if (_rotationZ < -WOOD1_MAX_ROTATION_Z)
 		{
-			_rotationZ = -35.0f;
+			_rotationZ = -WOOD1_MAX_ROTATION_Z;
 		}
 		
 		if (offRoad)
@@ -1278,7 +1278,7 @@ public class Motorcycle: MonoBehaviour
 		
 		_container.transform.Translate(_rotationY * WOOD1_TO_TRANSLATE_ROTAION_COEFFICIENT * deltaTime, 0.0f, 0.0f, _gizmo);
 		
-		if (_container.transform.position.x < -5.0f || _container.transform.position.x > 5.0f)
+		if (_container.transform.position.x < -CustomTerrain.OFFROAD_BEGIN_X || _container.transform.position.x > CustomTerrain.OFFROAD_BEGIN_X)
 		{
 			_container.transform.position = new Vector3(_container.transform.position.x, 0.06f, _container.transform.position.z);
 		}
@@ -1462,7 +1462,7 @@ public class Motorcycle: MonoBehaviour
 		
 		_container.transform.Translate(_rotationY * MOPED_TO_TRANSLATE_ROTAION_COEFFICIENT * deltaTime, 0.0f, 0.0f, _gizmo);
 		
-		if (_container.transform.position.x < -5.0f || _container.transform.position.x > 5.0f)
+		if (_container.transform.position.x < -CustomTerrain.OFFROAD_BEGIN_X || _container.transform.position.x > CustomTerrain.OFFROAD_BEGIN_X)
 		{
 			_container.transform.position = new Vector3(_container.transform.position.x, 0.06f, _container.transform.position.z);
 		}
@@ -2175,7 +2175,7 @@ public class Motorcycle: MonoBehaviour
 			_rotationY * SCOOTER_TO_TRANSLATE_ROTAION_COEFFICIENT * deltaTime, 0.0f, 0.0f, _gizmo
 		);
 		
-		if (_container.transform.position.x < -5.0f || _container.transform.position.x > 5.0f)
+		if (_container.transform.position.x < -CustomTerrain.OFFROAD_BEGIN_X || _container.transform.position.x > CustomTerrain.OFFROAD_BEGIN_X)
 		{
 			_container.transform.position = new Vector3(
 				_container.transform.position.x,
@@ -2341,9 +2341,9 @@ public class Motorcycle: MonoBehaviour
 		{
 			_rotationZ = HARLEY_MAX_ROTATION_Z;
 		}
-		else if (_rotationZ < -25.0f)
+		else if (_rotationZ < -HARLEY_MAX_ROTATION_Z)
 		{
-			_rotationZ = -25.0f;
+			_rotationZ = -HARLEY_MAX_ROTATION_Z;
 		}
 		
 		if (offRoad)
@@ -2371,7 +2371,7 @@ public class Motorcycle: MonoBehaviour
 			_rotationY * HARLEY_TO_TRANSLATE_ROTAION_COEFFICIENT * deltaTime, 0.0f, 0.0f, _gizmo
 		);
 		
-		if (_container.transform.position.x < -5.0f || _container.transform.position.x > 5.0f)
+		if (_container.transform.position.x < -CustomTerrain.OFFROAD_BEGIN_X || _container.transform.position.x > CustomTerrain.OFFROAD_BEGIN_X)
 		{
 			_container.transform.position = new Vector3(
 				_container.transform.position.x,
@@ -2574,7 +2574,7 @@ public class Motorcycle: MonoBehaviour
 			_rotationY * HONDA_TO_TRANSLATE_ROTAION_COEFFICIENT * deltaTime, 0.0f, 0.0f, _gizmo
 		);
 		
-		if (_container.transform.position.x < -5.0f || _container.transform.position.x > 5.0f)
+		if (_container.transform.position.x < -CustomTerrain.OFFROAD_BEGIN_X || _container.transform.position.x > CustomTerrain.OFFROAD_BEGIN_X)
 		{
 			_container.transform.position = new Vector3(
 				_container.transform.position.x,
@@ -2599,7 +2599,7 @@ public class Motorcycle: MonoBehaviour
 	/// </summary>
 	private void otherUpdate()
 	{
-		if (_container.transform.position.x < -5.0f || _container.transform.position.x > 5.0f)
+		if (_container.transform.position.x < -CustomTerrain.OFFROAD_BEGIN_X || _container.transform.position.x > CustomTerrain.OFFROAD_BEGIN_X)
 		{
 			// Goes through the setter, so the dust follows the road state.
 			offRoad = true;
